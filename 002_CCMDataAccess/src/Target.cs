@@ -1,0 +1,34 @@
+namespace CCMDataAccess
+{
+    /// <summary>
+    /// Static holder for yearly car and truck CO2 targets, indexed by cycle number 1..NumCycles;
+    /// slot 0 is never filled.
+    /// </summary>
+    class Target
+    {
+        private static int cycle;
+        public static double[] CarTrg = new double[GlobalPar.NumCycles + 1];
+        public static double[] TruckTrg = new double[GlobalPar.NumCycles + 1];
+
+        static Target()
+        {
+            CCMData dataHandler = DataHandler.dsCCM;
+            for (int i = 1; i <= GlobalPar.NumCycles; i++)
+            {
+                // Cycles with no target row keep 0.0 in both arrays.
+                CCMData.IntermediateTargetRow iTarget = dataHandler.IntermediateTarget.FindByCycle(i);
+                if (iTarget != null)
+                {
+                    // Ends holding the last cycle found in the table.
+                    cycle = iTarget.Cycle;
+                    CarTrg[i] = double.Parse(iTarget.TrgCar);
+                    TruckTrg[i] = double.Parse(iTarget.TrgTruck);
+                  
+                }
+            }
+        }
+        
+        //properties
+        public static int Cycle { get => cycle; set => cycle = value; }
+    }
+}
