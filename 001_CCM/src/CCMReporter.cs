@@ -58,7 +58,7 @@ namespace CCM
             
             HSSFFont titleStyle = (HSSFFont)hssfworkbook.CreateFont();
             titleStyle.IsItalic = true;
-            titleStyle.Underline = (byte)FontUnderlineType.Single; // single underline
+            titleStyle.Underline = FontUnderlineType.Single; // single underline
             titleStyle.FontHeightInPoints = 10;            
             // This style is used only for the category heading cells of the aggregate sheet.
             HSSFCellStyle highlightStyle = (HSSFCellStyle)hssfworkbook.CreateCellStyle();

@@ -58,6 +58,7 @@ namespace CCM
             }
 
             scenarioName = GlobalPar.ScenarioName;
+            Target.Load();
 
             // The tree is built from the dataset just loaded, so this must come after
             // BuildNewDataSet.

@@ -12,9 +12,16 @@ namespace CCMDataAccess
 
         static Target()
         {
+            Load();
+        }
+
+        // Refills the targets from the IntermediateTarget rows; run_CCM calls it on every run.
+        internal static void Load()
+        {
             CCMData dataHandler = DataHandler.dsCCM;
             for (int i = 1; i <= GlobalPar.NumCycles; i++)
             {
+                CarTrg[i] = TruckTrg[i] = 0.0;
                 // Cycles with no target row keep 0.0 in both arrays.
                 CCMData.IntermediateTargetRow iTarget = dataHandler.IntermediateTarget.FindByCycle(i);
                 if (iTarget != null)

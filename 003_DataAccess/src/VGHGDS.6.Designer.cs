@@ -4,15 +4,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Xml.Serialization;
 namespace DataAccess {
-	[Serializable()]
-	[System.ComponentModel.DesignerCategoryAttribute("code")]
-	[System.ComponentModel.ToolboxItem(true)]
-	[System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedDataSetSchema")]
-	[System.Xml.Serialization.XmlRootAttribute("VGHGDS")]
-	[System.ComponentModel.Design.HelpKeywordAttribute("vs.data.DataSet")]
 	public partial class VGHGDS : DataSet {
-		[Serializable()]
-		[System.Xml.Serialization.XmlSchemaProviderAttribute("GetTypedTableSchema")]
 		public partial class CCMVehicleDataTable : TypedTableBase<CCMVehicleRow> {
 			private DataColumn columnTech49;
 			private DataColumn columnTech50;

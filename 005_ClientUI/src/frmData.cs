@@ -199,7 +199,7 @@ namespace ClientUI
 			if(ofdD.ShowDialog()==DialogResult.OK)
 			{
                 this.scenarioFile = ofdD.FileName;
-                int i = this.scenarioFile.LastIndexOf("\\") + 1;
+                int i = this.scenarioFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                 // Keeps the trailing backslash, since linked file names are appended to it
                 // directly.
                 this.inputPath = this.scenarioFile.Substring(0, i);
@@ -525,7 +525,7 @@ namespace ClientUI
             {
                 logFile = this.scenarioName + ".log";
             }
-            Process.Start("NotePad.exe", scenarioPath + logFile);
+            Process.Start("NotePad.exe", "\"" + scenarioPath + logFile + "\"");
         }
 
         /// <summary>
@@ -781,7 +781,7 @@ namespace ClientUI
         }
 		/// <summary>
 		/// Column positions are fixed. grdS needs at least 8 columns and grdV at least 18, and each
-		/// needs one row or Rows[0] throws.
+		/// has its first row selected when it has rows.
 		/// </summary>
 		private void ConfigureGrids()
 		{
@@ -809,7 +809,7 @@ namespace ClientUI
 			{
 				this.grdS.Columns[i].Visible=true;
 			}
-			this.grdS.Rows[0].Selected=true;
+			if (this.grdS.Rows.Count > 0) this.grdS.Rows[0].Selected=true;
 
             //format grdV
             this.grdV.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
@@ -842,11 +842,11 @@ namespace ClientUI
             // Sales-1 to Sales-4 and column 17 visible.
             this.grdV.Columns[7].Visible = false;
             this.grdV.Columns[17].Visible = true;
-            this.grdV.Rows[0].Selected = true;
+            if (this.grdV.Rows.Count > 0) this.grdV.Rows[0].Selected = true;
 		}
 
 		/// <summary>
-		/// grdT needs at least 13 columns and one row. Columns 0 to 9 are shown, except column 3.
+		/// grdT needs at least 13 columns. Columns 0 to 9 are shown, except column 3.
 		/// </summary>
 		private void ConfigureGrid()
 		{
@@ -872,7 +872,7 @@ namespace ClientUI
 				this.grdT.Columns[i].Visible=true;
 			} 
 			this.grdT.Columns[3].Visible=false;
-			grdT.Rows[0].Selected=true;
+			if (grdT.Rows.Count > 0) grdT.Rows[0].Selected=true;
 
 		}
         private void outputFileToToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1139,8 +1139,8 @@ namespace ClientUI
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmData));
-            this.grdV = new System.Windows.Forms.DataGridView();
-            this.grdS = new System.Windows.Forms.DataGridView();
+            this.grdV = new WindowsDataGridView();
+            this.grdS = new WindowsDataGridView();
             this.mstMain = new System.Windows.Forms.MenuStrip();
             this.mnuF = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuFNew = new System.Windows.Forms.ToolStripMenuItem();
@@ -1174,7 +1174,7 @@ namespace ClientUI
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.ArrayValueMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.picRun = new System.Windows.Forms.PictureBox();
-            this.grdT = new System.Windows.Forms.DataGridView();
+            this.grdT = new WindowsDataGridView();
             this.ofdD = new System.Windows.Forms.OpenFileDialog();
             this.sstS = new System.Windows.Forms.StatusStrip();
             this.sstP1 = new System.Windows.Forms.ToolStripStatusLabel();

@@ -1,0 +1,14 @@
+using System;
+
+namespace DataAccess
+{
+	/// <summary>
+	/// Raised when an input file is invalid.
+	/// </summary>
+	public class InvalidFileException : System.ApplicationException
+	{
+		public InvalidFileException(string msg): base(msg)
+		{
+		}
+	}
+}
