@@ -39,46 +39,9 @@ namespace Tests
             if (Directory.Exists(outputRoot)) Directory.Delete(outputRoot, true);
         }
 
-        private static string InputDir()
-        {
-            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
-            {
-                string dir = Path.Combine(d.FullName, "Input");
-                if (File.Exists(Path.Combine(dir, "Scenarios.xls"))) return dir;
-            }
-            throw new DirectoryNotFoundException("Input/Scenarios.xls");
-        }
-
-        // frmData.BuildDataSet for one scenario.
-        private static DataAccess.Scenario Load(int id)
-        {
-            string dir = InputDir();
-            string file = Path.Combine(dir, "Scenarios.xls");
-            DataHandler.dsVGHG.Clear();
-            DataHandler dh = new DataHandler();
-            dh.LoadScenarioTable(file);
-            dh.LoadEconomicsTable(file);
-            dh.LoadTargetTable(file);
-            DataAccess.Scenario sc = new DataAccess.Scenario();
-            sc.GetById(id);
-            dh.LoadVehicleUseTable(Path.Combine(dir, sc.referFile));
-            dh.LoadRefrigerantTable(Path.Combine(dir, sc.referFile));
-            dh.LoadFuelTable(Path.Combine(dir, sc.fuelFile));
-            string market = Path.Combine(dir, sc.marketFile);
-            dh.LoadVehicleTypeTable(market);
-            dh.LoadVehicleTable(market, id);
-            dh.LoadManufacturerTable(market);
-            dh.LoadFleetProtectionTable(market);
-            if (sc.ccmIterations > 0 || sc.bypassOmega == 1) dh.LoadLogitTable(market);
-            dh.UpdateVehicleTable(id);
-            for (int c = 1; c <= sc.cycles; c++) dh.LoadTechPackTable(Path.Combine(dir, sc.techFile), c);
-            dh.LoadTechListTable(Path.Combine(dir, sc.techFile));
-            return sc;
-        }
-
         private static int[] ScenarioIds()
         {
-            Load(1);
+            DataAccessTests.Load(1);
             return new DataAccess.Scenario().GetIDs().Skip(1).ToArray();
         }
 
@@ -86,7 +49,7 @@ namespace Tests
         {
             foreach (int id in ScenarioIds())
             {
-                DataAccess.Scenario sc = Load(id);
+                DataAccess.Scenario sc = DataAccessTests.Load(id);
                 if (sc.ccmIterations > 1 && sc.bypassOmega == 0) return id;
             }
             throw new InvalidOperationException("no CCM scenario in the example");
@@ -103,7 +66,7 @@ namespace Tests
         /// </summary>
         private int RunScenario(int id, CCMInterface ccmi, int? ccmIterations = null, int? bypass = null)
         {
-            DataAccess.Scenario sc = Load(id);
+            DataAccess.Scenario sc = DataAccessTests.Load(id);
             if (ccmIterations.HasValue) sc.ccmIterations = ccmIterations.Value;
             if (bypass.HasValue) sc.bypassOmega = bypass.Value;
             string name = Name24(sc);
@@ -165,7 +128,7 @@ namespace Tests
         public void CcmScenarioPassesUntilConvergedOrMaximum()
         {
             int id = CcmScenarioId();
-            DataAccess.Scenario sc = Load(id);
+            DataAccess.Scenario sc = DataAccessTests.Load(id);
             string name = Name24(sc);
             CCMInterface ccmi = new CCMInterface();
             int passes = RunScenario(id, ccmi);
@@ -194,7 +157,7 @@ namespace Tests
         public void OneCcmIterationMakesOnePassInIteration001()
         {
             int id = CcmScenarioId();
-            string name = Name24(Load(id));
+            string name = Name24(DataAccessTests.Load(id));
             CCMInterface ccmi = new CCMInterface();
             ccmi.setmaxIterations(1, true, 0);
             Assert.Equal(0, ccmi.maxIterations);
@@ -208,7 +171,7 @@ namespace Tests
         [Fact]
         public void UpdateCCMVehicleDoesNotCompoundOverPasses()
         {
-            Load(CcmScenarioId());
+            DataAccessTests.Load(CcmScenarioId());
             CCMInterface ccmi = new CCMInterface();
             ccmi.CopyVehicletoCCMVehicle();
             DataTable ccmOutput = new DataTable();
@@ -239,7 +202,7 @@ namespace Tests
         {
             // Bypass: the targets are computed, then the CCM runs on them, pass after pass.
             int id = CcmScenarioId();
-            DataAccess.Scenario sc = Load(id);
+            DataAccess.Scenario sc = DataAccessTests.Load(id);
             string path = outputRoot + Name24(sc) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(path);
             DataAccess.Scenario.scenarioPath = path;
@@ -270,7 +233,7 @@ namespace Tests
             List<string> names = new List<string>();
             foreach (int id in ScenarioIds())
             {
-                names.Add(Load(id).name);
+                names.Add(DataAccessTests.Load(id).name);
                 RunScenario(id, new CCMInterface());
             }
             new ReporterXLS().CompareOutput();

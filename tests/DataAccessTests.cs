@@ -21,7 +21,7 @@ namespace Tests
         private const double CDg = 2421;                                    // Fuel.xls, G
         private static readonly double[] PriceG = { 0, 3.00, 3.03, 3.06, 3.09, 3.12 };   // PriceYear1..5 of G
 
-        private static string InputDir()
+        internal static string InputDir()
         {
             for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
             {
@@ -38,7 +38,7 @@ namespace Tests
         /// Loads a scenario as frmData.BuildDataSet does, then copies Vehicle into CCMVehicle as
         /// the run does before the compliance model.
         /// </summary>
-        private static DataAccess.Scenario Load(int id)
+        internal static DataAccess.Scenario Load(int id)
         {
             string dir = InputDir();
             string file = Path.Combine(dir, "Scenarios.xls");

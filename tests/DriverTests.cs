@@ -119,24 +119,7 @@ namespace Tests
         /// </summary>
         private static void LoadExample(int id)
         {
-            DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(d.FullName, "Input", "Scenarios.xls"))) d = d.Parent;
-            string input = Path.Combine(d.FullName, "Input") + Path.DirectorySeparatorChar;
-            DataHandler dh = new DataHandler();
-            dh.LoadScenarioTable(input + "Scenarios.xls");
-            dh.LoadEconomicsTable(input + "Scenarios.xls");
-            dh.LoadTargetTable(input + "Scenarios.xls");
-            Scenario sc = new Scenario();
-            sc.GetById(id);
-            dh.LoadVehicleUseTable(input + sc.referFile);
-            dh.LoadRefrigerantTable(input + sc.referFile);
-            dh.LoadFuelTable(input + sc.fuelFile);
-            dh.LoadVehicleTypeTable(input + sc.marketFile);
-            dh.LoadVehicleTable(input + sc.marketFile, id);
-            dh.LoadManufacturerTable(input + sc.marketFile);
-            dh.UpdateVehicleTable(id);
-            for (int c = 1; c <= sc.cycles; c++) dh.LoadTechPackTable(input + sc.techFile, c);
-            dh.LoadTechListTable(input + sc.techFile);
+            DataAccessTests.Load(id);
             new CCM.CCMInterface().CopyVehicletoCCMVehicle();
         }
 
