@@ -148,10 +148,10 @@ namespace Tests
             DataRow[] last = DataHandler.dsVGHG.Convergence.Select("Iteration = " + passes);
             bool converged = last.Length > 0 && last.All(r => (bool)r["Converged"]);
             Assert.True(converged || passes == sc.ccmIterations);
-            string log = folder + name + "-Convergence.log";
+            string log = outputRoot + name + "-Convergence.log";
             Assert.True(File.Exists(log));
             Assert.Equal(DataHandler.dsVGHG.Convergence.Rows.Count + 2, File.ReadAllLines(log).Length);
-            Assert.Equal(DataHandler.dsVGHG.Convergence.Rows.Count + 1, Open(folder + name + "-Convergence.xls").GetSheet("Convergence").LastRowNum);
+            Assert.Equal(DataHandler.dsVGHG.Convergence.Rows.Count + 1, Open(outputRoot + name + "-Convergence.xls").GetSheet("Convergence").LastRowNum);
         }
         [Fact]
         public void OneCcmIterationMakesOnePassInIteration001()

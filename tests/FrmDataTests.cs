@@ -351,8 +351,8 @@ namespace Tests
                 using (FileStream fs = File.OpenRead(Pass("CCM Iterations", p) + "-Market.xls"))
                     Assert.Equal(13, new HSSFWorkbook(fs).GetSheet("Vehicle").LastRowNum);
             }
-            Assert.True(File.Exists(folder + "CCM Iterations-Convergence.log"));
-            Assert.True(File.Exists(folder + "CCM Iterations-Convergence.xls"));
+            Assert.True(File.Exists(Output + "CCM Iterations-Convergence.log"));
+            Assert.True(File.Exists(Output + "CCM Iterations-Convergence.xls"));
             Assert.False(File.Exists(temp + "notepad.out"));
         }
 

@@ -276,8 +276,7 @@ namespace CCM
         }
 
         /// <summary>
-        /// Writes dsVGHG.Convergence as tab-separated text to
-        /// outputRoot\&lt;name&gt;\&lt;name&gt;-Convergence.log.
+        /// Writes dsVGHG.Convergence as tab-separated text to outputRoot\&lt;name&gt;-Convergence.log.
         /// </summary>
         public void generateConvergencelog(float tradeLimit, string outputRoot)
         {
@@ -311,13 +310,12 @@ namespace CCM
             return DataHandler.dsVGHG.Convergence.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray();
         }
 
-        // In the scenario's base folder, so the files move with its results.
+        // In the Output folder that the window hands in.
         private string ConvergenceFile(string outputRoot, string extension)
         {
             string name = scenarioName.Length > 0 ? scenarioName : "Scenario" + Scenario.currentId;
-            string folder = outputRoot + name + "\\";
-            IOManager.CreateDirectory(folder);
-            return folder + name + "-Convergence" + extension;
+            IOManager.CreateDirectory(outputRoot);
+            return outputRoot + name + "-Convergence" + extension;
         }
 
         internal static double Num(object value)
