@@ -471,15 +471,7 @@ namespace DataAccess
         /// </summary>
         public bool ValidateEconomics(int id)
         {
-            DataRow row = null;
-            foreach (DataRow r in _dsVGHG.Economics.Rows)
-            {
-                if (ToInt(r["ScenarioID"], -1) == id)
-                {
-                    row = r;
-                    break;
-                }
-            }
+            DataRow row = FindRow(_dsVGHG.Economics, "ScenarioID", id);
             if (row == null)
             {
                 return Fail("\tCCM: the Economics sheet has no row for scenario " + id + ".");
@@ -594,6 +586,19 @@ namespace DataAccess
         {
             double d = ToDouble(value, double.NaN);
             return double.IsNaN(d) || double.IsInfinity(d) ? blank : (int)Math.Round(d);
+        }
+
+        /// <summary>The first row whose column holds that whole number; null when there is none.</summary>
+        internal static DataRow FindRow(DataTable table, string column, int value)
+        {
+            foreach (DataRow r in table.Rows)
+            {
+                if (ToInt(r[column], -1) == value)
+                {
+                    return r;
+                }
+            }
+            return null;
         }
 
         /// <summary>Whether a cell holds the text, ignoring case and outer blanks.</summary>

@@ -34,16 +34,7 @@ namespace DataAccess
         /// </summary>
         public void GetForScenario(int id)
         {
-            DataTable table = DataHandler.dsVGHG.Economics;
-            DataRow row = null;
-            foreach (DataRow r in table.Rows)
-            {
-                if (DataHandler.ToInt(r["ScenarioID"], -1) == id)
-                {
-                    row = r;
-                    break;
-                }
-            }
+            DataRow row = DataHandler.FindRow(DataHandler.dsVGHG.Economics, "ScenarioID", id);
             int years = Math.Max(40, DataHandler.dsVGHG.VehicleUse.Rows.Count);
             this.DRx = new double[years + 1];
             this.DRc = new double[years + 1];

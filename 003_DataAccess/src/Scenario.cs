@@ -47,15 +47,7 @@ namespace DataAccess
         /// </summary>
         public void GetById(int id)
         {
-            DataRow row = null;
-            foreach (DataRow r in DataHandler.dsVGHG.Scenario.Rows)
-            {
-                if (DataHandler.ToInt(r["ID"], -1) == id)
-                {
-                    row = r;
-                    break;
-                }
-            }
+            DataRow row = DataHandler.FindRow(DataHandler.dsVGHG.Scenario, "ID", id);
             this.name = row["Name"].ToString();
             this.id = id;
             this.targetType = row["TargetType"].ToString();

@@ -53,15 +53,7 @@ namespace DataAccess
         /// </summary>
         public void GetById(int indexNo)
         {
-            DataRow row = null;
-            foreach (DataRow r in DataHandler.dsVGHG.CCMVehicle.Rows)
-            {
-                if (DataHandler.ToInt(r["IndexNo"], -1) == indexNo)
-                {
-                    row = r;
-                    break;
-                }
-            }
+            DataRow row = DataHandler.FindRow(DataHandler.dsVGHG.CCMVehicle, "IndexNo", indexNo);
             if (row == null)
             {
                 return;
