@@ -318,18 +318,11 @@ namespace CCM
             return outputRoot + name + "-Convergence" + extension;
         }
 
+        // A cell as a number; blank or text that is no number gives 0.
         internal static double Num(object value)
         {
-            double d;
-            if (value == null || value == DBNull.Value)
-            {
-                return 0;
-            }
-            if (value is IConvertible && !(value is string))
-            {
-                return Convert.ToDouble(value, CultureInfo.InvariantCulture);
-            }
-            return double.TryParse(value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+            double d = DataHandler.ToDouble(value, 0);
+            return double.IsNaN(d) && value is string ? 0 : d;
         }
 
         private static void SetNum(DataRow row, string column, double value)

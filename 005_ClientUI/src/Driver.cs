@@ -510,7 +510,7 @@ namespace ClientUI
             DataRow row = null;
             foreach (DataRow r in t.Rows)
             {
-                if (r.RowState != DataRowState.Deleted && Int(r["ScenarioID"]) == sid && Int(r["Cycle"]) == cy)
+                if (r.RowState != DataRowState.Deleted && DA.DataHandler.ToInt(r["ScenarioID"], -1) == sid && DA.DataHandler.ToInt(r["Cycle"], -1) == cy)
                 {
                     row = r;
                     break;
@@ -603,9 +603,5 @@ namespace ClientUI
             return double.IsNaN(d) ? blank : d;
         }
 
-        private static int Int(object o)
-        {
-            return o == null || o == DBNull.Value ? -1 : Convert.ToInt32(o);
-        }
     }
 }
