@@ -325,9 +325,7 @@ namespace Tests
             Assert.Equal(ExpectedStatus("This "), Get<StatusStrip>("sstS").Items[0].Text);
             Assert.Contains("Begin Validation of Scenario: Compliance Only", File.ReadAllText(Common.TraceLogger.l.FileName));
             Assert.Empty(messages);
-            // Notepad (the stand-in) shows the log.
-            for (int i = 0; i < 100 && !(File.Exists(temp + "notepad.out") && new FileInfo(temp + "notepad.out").Length > 0); i++) Thread.Sleep(100);
-            Assert.Equal(File.ReadAllText(log), File.ReadAllText(temp + "notepad.out"));
+            Assert.Equal(File.ReadAllText(log), NotepadOutput());
             // The dataset is back on scenario 1, as the grids show.
             Assert.Equal(12, DataRows(Get<DataGridView>("grdV")));
         }
@@ -407,6 +405,14 @@ namespace Tests
             Assert.False(Directory.Exists(Output + "Compliance Only"));
             Assert.False(File.Exists(Output + "SummaryOutputResults.xls"));
             Assert.Equal(ExpectedStatus("This "), Get<StatusStrip>("sstS").Items[0].Text);
+            Assert.Equal(File.ReadAllText(elsewhere + S + "Compliance Only" + S + "Compliance Only.log"), NotepadOutput());
+        }
+
+        /// <summary>What Notepad (the stand-in) showed, once it has written it.</summary>
+        private string NotepadOutput()
+        {
+            for (int i = 0; i < 100 && !(File.Exists(temp + "notepad.out") && new FileInfo(temp + "notepad.out").Length > 0); i++) Thread.Sleep(100);
+            return File.ReadAllText(temp + "notepad.out");
         }
 
         [Fact]

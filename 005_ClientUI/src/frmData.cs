@@ -525,7 +525,15 @@ namespace ClientUI
             {
                 logFile = this.scenarioName + ".log";
             }
-            Process.Start("NotePad.exe", "\"" + scenarioPath + logFile + "\"");
+            // When the run moved the output to the chosen folder, the log is read there, under the
+            // part of scenarioPath after "Output", the same mapping as copyFilesToOutputDirectory.
+            string logPath = scenarioPath;
+            string outputDirectory = Properties.Settings.Default.OutputDirectory.ToString() + "\\";
+            if (!outputDirectory.ToLower().Equals(@".\output\") && !outputDirectory.ToLower().Equals(outputPath.ToLower()))
+            {
+                logPath = Properties.Settings.Default.OutputDirectory + scenarioPath.Remove(0, scenarioPath.IndexOf(@"Output")).Replace(@"Output", "");
+            }
+            Process.Start("NotePad.exe", "\"" + logPath + logFile + "\"");
         }
 
         /// <summary>
