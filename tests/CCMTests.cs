@@ -176,6 +176,11 @@ namespace Tests
             Assert.True(growth > 0 && growth < gain, "growth " + growth + ", gain " + gain);
             Assert.True(Total(sales, 1) < 2.0e6);
             Assert.False(File.Exists(dir + "ScnA-003-CCM_Output.log"));
+            // Over the five-year payback the saving at the fuel price less its 0.4 tax is below
+            // the saving at the full price, and above zero.
+            CCMDataAccess.Vehicle improved = new CCMDataAccess.Vehicle();
+            improved.GetById(1);
+            Assert.InRange(improved.FuelSaving2[1], 0.5 * improved.FuelSaving[1], improved.FuelSaving[1]);
 
             IWorkbook wb;
             using (FileStream fs = File.OpenRead(dir + "ScnA-003-CCM_Output.xls"))
@@ -191,6 +196,17 @@ namespace Tests
             Assert.Equal("Total Sales", total.GetCell(0).StringCellValue);
             Assert.Equal(Total(sales, 0), total.GetCell(1).NumericCellValue, 3);
             Assert.Equal(Total(sales, 1), total.GetCell(3).NumericCellValue, 3);
+        }
+
+        [Fact]
+        public void NodesWithAnIdThatHasNoRowAreEmpty()
+        {
+            Run("ScnD", 1, "y", Inputs(2.0e6, 200, new Dictionary<int, double>()));
+
+            Assert.Empty(new CCMDataAccess.VehClass(99).ChildVehicles);
+            Assert.Empty(new CCMDataAccess.Lev2("None").ChildVehClasses);
+            Assert.Empty(new CCMDataAccess.Lev1("None").ChildLev2);
+            Assert.Empty(new CCMDataAccess.Lev0("None").ChildLev1);
         }
 
         [Fact]

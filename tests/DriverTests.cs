@@ -203,6 +203,17 @@ namespace Tests
         }
 
         [Fact]
+        public void FleetWithNoVehiclesHasNoTopVehicleAndOneWithNoSalesNoNaNAverage()
+        {
+            HandMadeData(1);
+            foreach (DataRow r in DataHandler.dsVGHG.CCMVehicle.Select("Manufacturer = 'Acme'")) r["AnnualSalesCycle1"] = "0";
+            Model.Manufacturer acme = new Model.Manufacturer("Acme", 1);
+            Assert.Equal(-1, acme.FindTopVehicle(acme.GetVehicles(1, "Acme", "T", 1)));
+            List<Model.Vehicle> cars = acme.GetVehicles(1, "Acme", "C", 1);
+            Assert.Equal(0.0, acme.CalculateAvgCo2(300, cars[1], cars, 1));
+        }
+
+        [Fact]
         public void CalculateCCMTargetsFillsCarAndTruckTargetsOverAllManufacturers()
         {
             HandMadeData(2);

@@ -331,6 +331,34 @@ namespace Tests
         }
 
         [Fact]
+        public void Job04_ScenarioWhoseLinkedFileIsMissingIsNotRun()
+        {
+            string file = CopyInput("nomarket", s => s.GetRow(2).GetCell(Column(s, "MarketFile")).SetCellValue("Missing.xls"));
+            Open(file);
+            Run();
+            Assert.Equal(new[] { Path.GetDirectoryName(file) + S + "Missing.xls was not found!" }, messages);
+            Assert.True(File.Exists(Output + "Compliance Only" + S + "Compliance Only.log"));
+            Assert.False(Directory.Exists(Output + "CCM Iterations"));
+            Assert.Equal("At least one scenario was not run due to errors.  See omega_trace_log.txt", Get<StatusStrip>("sstS").Items[0].Text);
+        }
+
+        [Fact]
+        public void Job05_ScenarioWhoseCcmDataIsRejectedRunsWithoutTheCcm()
+        {
+            Open(CopyInput("badccm", s =>
+            {
+                s.GetRow(1).GetCell(Column(s, "CCMIterations")).SetCellValue(2.0);
+                ISheet economics = s.Workbook.GetSheet("Economics");
+                economics.GetRow(2).GetCell(Column(economics, "Gap")).SetCellValue(1.5);
+            }));
+            Run();
+            Assert.True(File.Exists(Pass("Compliance Only", 1) + "-CCM_Output.xls"));
+            Assert.Contains("Cannot run CCM", File.ReadAllText(Common.TraceLogger.l.FileName));
+            Assert.True(File.Exists(Output + "CCM Iterations" + S + "CCM Iterations.log"));
+            Assert.False(Directory.Exists(Output + "CCM Iterations" + S + "iteration001"));
+        }
+
+        [Fact]
         public void Job05_RunWithCcmIterationsWritesEachPassAndTheConvergenceFiles()
         {
             Open(Example);
@@ -406,6 +434,20 @@ namespace Tests
             Assert.False(File.Exists(Output + "SummaryOutputResults.xls"));
             Assert.Equal(ExpectedStatus("This "), Get<StatusStrip>("sstS").Items[0].Text);
             Assert.Equal(File.ReadAllText(elsewhere + S + "Compliance Only" + S + "Compliance Only.log"), NotepadOutput());
+        }
+
+        [Fact]
+        public void Job08_MoveThatFailsIsReportedInTheStatus()
+        {
+            string blocked = temp + "blocked";
+            Directory.CreateDirectory(blocked);
+            File.WriteAllText(blocked + S + "Compliance Only", "a file where the scenario folder goes");
+            Settings.Default.OutputDirectory = blocked;
+            Open(ComplianceOnly());
+            Run();
+            Assert.Equal("This scenario encountered Severe errors.  See omega_trace_log.txt", Get<StatusStrip>("sstS").Items[0].Text);
+            Assert.Contains("Moving the results to " + blocked + " failed", File.ReadAllText(Common.TraceLogger.l.FileName));
+            Assert.True(File.Exists(Output + "Compliance Only" + S + "Compliance Only.log"));
         }
 
         /// <summary>What Notepad (the stand-in) showed, once it has written it.</summary>

@@ -299,7 +299,7 @@ namespace CCM
                 {
                     // The two skipped columns leave the baseline columns of this cycle's group
                     // empty. The value then lands under "CCM Sales, OMEGA Tech", the third column
-                    // of each five-column group.
+                    // of each five-column group, and the two change columns after it stay empty.
                     j++;
                     j++;
                     HSSFCell ccsratio = (HSSFCell)tmprow.CreateCell(j++);
@@ -308,6 +308,8 @@ namespace CCM
                     // change is written.
                     CSratio = RootNode.DeltaCS2[iCycle];
                     ccsratio.SetCellValue(CSratio);
+                    j++;
+                    j++;
                 }
 
                 tmprow = (HSSFRow)sheet2.CreateRow(i++);
@@ -321,6 +323,8 @@ namespace CCM
                     cTotalCS.CellStyle = priceStyle;                    
                     ColDeltaTotalCS = RootNode.DeltaTotalCS[iCycle];
                     cTotalCS.SetCellValue(ColDeltaTotalCS);
+                    j++;
+                    j++;
                 }
 
 

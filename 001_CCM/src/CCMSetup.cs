@@ -338,12 +338,15 @@ namespace CCM
             }
             catch (InvalidFileException)
             {
+                throw;
             }
             catch (System.Data.InvalidConstraintException)
             {
+                throw;
             }
             catch (System.Data.OleDb.OleDbException)
             {
+                throw;
             }
 
         }
@@ -363,8 +366,8 @@ namespace CCM
             DataHandler.dsCCM.Clear();
 
             DataHandler dsCreateCCM = new DataHandler();
-            // If one of the caught exceptions is raised, the loads after it are skipped and the
-            // run goes on with the tables filled so far.
+            // If one of the caught exceptions is raised, it is passed on, so the model does not
+            // run on the tables filled so far.
             try
             {
                 dsCreateCCM.LoadGlobalParTableOmega(scenarioName, sessionId, Omega_Economics); 
@@ -382,12 +385,15 @@ namespace CCM
             }
             catch (InvalidFileException)
             {
+                throw;
             }
             catch (System.Data.InvalidConstraintException)
             {
+                throw;
             }
             catch (System.Data.OleDb.OleDbException)
             {
+                throw;
             }
 
         }

@@ -48,7 +48,7 @@ namespace CCMDataAccess
             }
             else
             {
-                TraceLogger.l.TraceError("\r\t" + "ERROR: Unrecognized Fuel Type \"" + type.ToString() + "\" in GetByType" + "\r");
+                TraceLogger.l.TraceError("\r\t" + "ERROR: Unrecognized Fuel Type \"" + type + "\" in GetByType" + "\r");
                 // An unknown fuel type is logged and then stops loading with an exception, rather
                 // than leaving Price null.
                 throw new InvalidFileException("Invalid fuel file.");

@@ -51,9 +51,8 @@ namespace CCMDataAccess
         }
         public Lev1(string id)
         {
-            // Returns null when the id is absent; the null check below only skips field setup, and
-            // GetLev2Rows on the next statement still dereferences the row, so an unknown id
-            // throws there.
+            // Returns null when the id is absent; the null check below then skips field setup, and
+            // an unknown id gets no children.
             var LEV1ROW = DataHandler.dsCCM.Lev1.FindByLev1Id(id);
             if (LEV1ROW != null)
             {
@@ -66,7 +65,7 @@ namespace CCMDataAccess
             }
 
             //set my children
-            var children = LEV1ROW.GetLev2Rows();
+            var children = LEV1ROW == null ? new CCMData.Lev2Row[0] : LEV1ROW.GetLev2Rows();
             foreach (var child in children)
             {
                 var aChild = new Lev2(child.Lev2Id);
@@ -347,7 +346,7 @@ namespace CCMDataAccess
 
         public Lev0(string id)
         {
-            // The same null handling as Lev1 applies. An unknown id throws at GetLev1Rows below.
+            // The same null handling as Lev1 applies. An unknown id gets no children.
             var LEV0ROW = DataHandler.dsCCM.Lev0.FindByLev0Id(id);
             if (LEV0ROW != null)
             {
@@ -359,7 +358,7 @@ namespace CCMDataAccess
             }
 
             //children work
-            var children = LEV0ROW.GetLev1Rows();
+            var children = LEV0ROW == null ? new CCMData.Lev1Row[0] : LEV0ROW.GetLev1Rows();
             foreach (var child in children)
             {
                 // Building the children first is required, because every aggregate below reads

@@ -37,7 +37,7 @@ namespace CCMDataAccess
                 this._lev1Id = lev2PK.Lev1Id;
             }
             //Populate VehCkass
-            CCMData.VehClassRow[] vehClasses = lev2PK.GetVehClassRows();
+            CCMData.VehClassRow[] vehClasses = lev2PK == null ? new CCMData.VehClassRow[0] : lev2PK.GetVehClassRows();
             VehClass vc;
             foreach (var veh in vehClasses)
             {

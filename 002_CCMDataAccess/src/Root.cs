@@ -83,7 +83,7 @@ namespace CCMDataAccess
             }
 
             {
-                CCMData.Lev0Row[] myRow = myRoot.GetLev0Rows();
+                CCMData.Lev0Row[] myRow = myRoot == null ? new CCMData.Lev0Row[0] : myRoot.GetLev0Rows();
                 foreach (CCMData.Lev0Row row in myRow)
                 {
                     // Each child is constructed here, which fills its baseline sales before they

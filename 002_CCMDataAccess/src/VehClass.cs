@@ -37,7 +37,7 @@ namespace CCMDataAccess
             }
 
             //Populate Vehicle
-            CCMData.VehicleRow[] vehicles = vehClassPK.GetVehicleRows();
+            CCMData.VehicleRow[] vehicles = vehClassPK == null ? new CCMData.VehicleRow[0] : vehClassPK.GetVehicleRows();
             Vehicle vch;
             foreach (var veh in vehicles)
             {

@@ -233,8 +233,8 @@ namespace CCMDataAccess
                         this.BaselineFuelCost[j] += Fuel.Price[i + (j - 1) * 5] * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                         this.FuelCost[j] += Fuel.Price[i + (j - 1) * 5] * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                         //Cost of fuel (with consumption tax subtracted)
-                        this.BaselineFuelCost2[j] = this.BaselineFuelCost[j] + (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
-                        this.FuelCost2[j] = this.FuelCost[j] + (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.BaselineFuelCost2[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.FuelCost2[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                     }
                     else
                     { ChkCOV = true; break; }

@@ -155,7 +155,7 @@ namespace Model
             }
 
             // find the vehicle with the min TARF
-            double mintarf = tarfs[1];
+            double mintarf = tarfs.Length > 1 ? tarfs[1] : 0;
             int topindex = -1; // index of the top vehicle
             for (int i = 1; i < tarfs.Length; i++)
             {
@@ -384,9 +384,9 @@ namespace Model
             // sales weight removes that change from the prior average: Co2avg_p 250, tots 1000,
             // change 20, sales 100 gives (250000 - 2000) / 1000 = 248.
             tpco2 = (v.Co2t[pl,SWT,0] - v.Co2t[po,SWT,0]);
-            // Divides by tots without checking for zero; the totco2 total computed above does not
-            // affect the returned value.
-            co2avg = ((Co2avg_p * tots) - (tpco2 * (v.cycleSales[cy]))) / tots;
+            // Returns 0 when total sales are 0; the totco2 total computed above does not affect the
+            // returned value.
+            if (tots > 0) co2avg = ((Co2avg_p * tots) - (tpco2 * (v.cycleSales[cy]))) / tots;
             if (tots > 0) totco2 /= tots;
             return co2avg;
         }

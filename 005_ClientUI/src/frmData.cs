@@ -280,7 +280,13 @@ namespace ClientUI
                 bool readData = true;
 		        if (readData)
 		        {
-		            BuildDataSet(this.scenarioFile, ids[i]);
+		            if (!BuildDataSet(this.scenarioFile, ids[i]))
+		            {
+		                // BuildDataSet has shown why the scenario's input did not load; it is not run.
+		                TraceLogger.l.TraceError("Scenario " + ids[i] + " was not run: its input files did not load.");
+		                Persistent.Flags.Fatal = true;
+		                continue;
+		            }
 		            CheckDataSet(scenarioName, ids[i]);
                     scenarioPath = this.outputPath + this.scenarioName + "\\";
 		            // Results left from an earlier run of this scenario are wiped before the first
@@ -301,6 +307,10 @@ namespace ClientUI
 		            {
 		                ccmi.setmaxIterations(scenario.ccmIterations, true, scenario.bypassOmega);
 		                ccmi.CopyVehicletoCCMVehicle();
+		            }
+		            else
+		            {
+		                ccmi.setmaxIterations(0, false, scenario.bypassOmega);
 		            }
 		        }
 		        else
@@ -497,7 +507,7 @@ namespace ClientUI
             }
 
             // The log opens only when a single scenario ran with a single pass.
-            if (ids.Length == 2 && numberOfScenarios == 1)
+            if (ids.Length == 2 && numberOfScenarios == 1 && FilepathList.Count > 0)
             {
                 DisplayLogFile();
             }
@@ -593,9 +603,9 @@ namespace ClientUI
         /// <summary>
         /// Clears the shared dataset and reloads it for one scenario. Linked files are read from
         /// inputPath, which is the folder of the scenario file. Any load failure shows a message
-        /// and returns, leaving only the tables loaded up to that point.
+        /// and returns false, leaving only the tables loaded up to that point.
         /// </summary>
-        private void BuildDataSet(string scenarioFile, int scenarioID)
+        private bool BuildDataSet(string scenarioFile, int scenarioID)
 		{
 			DataHandler.dsVGHG.Clear();
 			DataHandler dh = new DataHandler();
@@ -608,18 +618,18 @@ namespace ClientUI
 			catch(InvalidFileException ife)
 			{
 				MessageBox.Show(ife.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			catch(InvalidConstraintException ce)
 			{
 				MessageBox.Show(ce.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			catch(System.Data.OleDb.OleDbException oleDBe)
 			{
 				MessageBox.Show("Invalid Scenario File!", 
 					this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			Scenario scenario = new Scenario();
 			try 
@@ -639,7 +649,7 @@ namespace ClientUI
 				MessageBox.Show("Scenario ID '1' not found!",this.Text, 
                     System.Windows.Forms.MessageBoxButtons.OK, 
                     MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			string referFile = this.inputPath + scenario.referFile;
 			try 
@@ -653,20 +663,20 @@ namespace ClientUI
 				{ 
 					MessageBox.Show(referFile + " was not found!",
 						this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
+					return false;
 				}
 			}
 			catch ( InvalidFileException ife )
 			{
 				MessageBox.Show(ife.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			catch( System.Data.OleDb.OleDbException oleDBe)
 			{
 				MessageBox.Show(oleDBe.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			string fuelFile = this.inputPath + scenario.fuelFile;
 			try 
@@ -679,20 +689,20 @@ namespace ClientUI
 				{ 
 					MessageBox.Show(fuelFile + " was not found!",
 						this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
+					return false;
 				}
 			}
 			catch ( InvalidFileException ife )
 			{
 				MessageBox.Show(ife.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			catch( System.Data.OleDb.OleDbException oleDBe)
 			{
 				MessageBox.Show(oleDBe.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			string marketFile = this.inputPath + scenario.marketFile;
 			try 
@@ -713,20 +723,20 @@ namespace ClientUI
 				{ 
 					MessageBox.Show(marketFile + " was not found!",
 						this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
+					return false;
 				}
 			}
 			catch ( InvalidFileException ife )
 			{
 				MessageBox.Show(ife.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			catch( System.Data.OleDb.OleDbException oleDBe)
 			{
 				MessageBox.Show(oleDBe.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 			// Runs after the market file is loaded, since it works on the vehicle rows.
 			dh.UpdateVehicleTable(scenarioID);
@@ -746,19 +756,22 @@ namespace ClientUI
 				{ 
 					MessageBox.Show(techFile + " was not found!",
 						this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
+					return false;
 				}
 			}
 			catch ( InvalidFileException ife )
 			{
 				MessageBox.Show(ife.Message, this.Text, System.Windows.Forms.MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
+				return false;
 			}
 			catch( System.Data.OleDb.OleDbException oleDBe)
 			{
 				MessageBox.Show("Invalid Technology File!",
 					this.Text, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
+			return true;
 		}
 
         private void CheckDataSet(string scenarioName, int scenarioID)
@@ -1060,6 +1073,8 @@ namespace ClientUI
             }
             catch (Exception e)
             {
+                TraceLogger.l.TraceError("Moving the results to " + copyToPath + " failed: " + e.Message);
+                Persistent.Flags.Severe = true;
             }
         }
 
