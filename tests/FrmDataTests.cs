@@ -362,7 +362,13 @@ namespace Tests
         public void Job05_RunWithCcmIterationsWritesEachPassAndTheConvergenceFiles()
         {
             Open(Example);
+            // A click on the run picture during the run, as Mono hands it on, starts no second run.
+            ToolStripItem status = Get<StatusStrip>("sstS").Items[0];
+            bool clicked = false;
+            status.TextChanged += (s, e) => { if (!clicked && status.Text.Contains("CCM Iteration 1 ")) { clicked = true; Run(); } };
             Run();
+            Assert.True(clicked);
+            Assert.False(Directory.Exists(Output + "Compliance Only" + S + "iteration001"));
             Assert.Equal(ExpectedStatus("At least one "), Get<StatusStrip>("sstS").Items[0].Text);
             string folder = Output + "CCM Iterations" + S;
             string[] passes = Directory.GetDirectories(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray();

@@ -249,6 +249,11 @@ namespace ClientUI
 		/// </summary>
 		private void picRun_Click(object sender, System.EventArgs e)
 		{
+            // The run lets the window handle its messages, so Run, File > Open and a double-click
+            // on a scenario stay off until it ends: they would reset the lists and the dataset
+            // that the run is using. Mono still hands the run picture the clicks that it captures.
+            if (!picRun.Enabled) return;
+            picRun.Enabled = mnuFOpen.Enabled = grdS.Enabled = false;
             progressBar.Visible = true;
             progressBar.Value = 0;
             Common.Global.sw.Start("10 - All scenarios execution");
@@ -514,6 +519,7 @@ namespace ClientUI
             // Reloads scenario ID 1 so the shared dataset matches what the grids showed after the
             // file was opened.
             BuildDataSet(scenarioFile, 1);
+            picRun.Enabled = mnuFOpen.Enabled = grdS.Enabled = true;
             this.Cursor = System.Windows.Forms.Cursors.Default;
             Common.Global.sw.Stop("10 - All scenarios execution");
             Common.Global.sw.TraceElapsedTimes();
@@ -1022,12 +1028,12 @@ namespace ClientUI
                         updateProgressBar(NetworkCopycounter,true);
                     }
                     System.Windows.Forms.Application.DoEvents();
-                    // The part after "Output" is kept. For example,
+                    // The part after the program's "Output" folder is kept. For example,
                     // "C:\App\Output\Base\iteration001\" becomes "\Base\iteration001\" under
                     // copyToPath.
-                    int ix = FilepathList[j].IndexOf(@"Output");
+                    int ix = outputPath.Length - @"Output\".Length;
                     string folderPath = FilepathList[j].Remove(0, ix);
-                    folderPath = folderPath.Replace(@"Output", "");
+                    folderPath = folderPath.Remove(0, @"Output".Length);
                     string tgFP = copyToPath + folderPath;
                     //if exists delete if not create
                     if (Directory.Exists(tgFP))
