@@ -3,7 +3,7 @@ namespace Model
     public class CycleResult : DataAccess.CycleResult
     {
         /// <summary>
-        /// Not used in the shown code.
+        /// Not used.
         /// </summary>
         private const int WT = 0;
         public CycleResult() : base()

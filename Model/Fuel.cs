@@ -11,17 +11,17 @@ namespace Model
         /// </summary>
         public double ComputeAvgPrice(double payback, int cy)
         {
-            Double tp = 0;
-            Double p = 0;
+            Double priceSum = 0;
+            Double avgPrice = 0;
             for (int i = 1; i <= payback; i++)
             {
-                tp += this.price[i + (cy - 1) * 5];
+                priceSum += this.price[i + (cy - 1) * 5];
             }
             if (Math.Abs(payback) > 0)
             {
-                p = tp / payback;
+                avgPrice = priceSum / payback;
             }
-            return p;
+            return avgPrice;
         }
 
     }

@@ -125,14 +125,14 @@ namespace Model
             double[] tarfs = new double[vehicles.Count];
             for (int vi = 1; vi < vehicles.Count; vi++)
             {
-                int num = vehicles[vi].TechPacks.Count;
+                int packCount = vehicles[vi].TechPacks.Count;
 
                 // Tech pack 0 is skipped; a TARF of -1 marks a pack that cannot be chosen, and the
                 // first unused eligible pack is taken in list order.
                 int ti = -1; //index of the next highest non-used TechPack, {compliance simulation phase}
 
                 //find next non-used tech pack
-                for (int t = 1; t < num; t++)
+                for (int t = 1; t < packCount; t++)
                 {
                     if (!vehicles[vi].TechPacks[t].Used && vehicles[vi].TechPacks[t].TARF != -1)
                     {
@@ -142,7 +142,7 @@ namespace Model
                 }
                 if (ti > 0)
                 {
-                    tarfs[vi] = Convert.ToDouble(vehicles[vi].TechPacks[ti].TARF);
+                    tarfs[vi] = vehicles[vi].TechPacks[ti].TARF;
                 }
                 else
                 {
@@ -296,25 +296,25 @@ namespace Model
                 int lastTPindex = v.GetLastTechPack(v.TechPacks);
                 if (co2Flag.Equals("tt"))
                 {
-                    // Index 5 is the position also named SWT. The cr and rf metrics are not split
+                    // The cr and rf metrics are not split
                     // by fuel, so fi is ignored for them.
-                    ssco2 = v.cycleSales[cy] * v.Co2t[lastTPindex, 5, fi];
+                    ssco2 = v.cycleSales[cy] * v.Co2t[lastTPindex, SWT, fi];
                 }
                 else if (co2Flag.Equals("tp"))
                 {
-                    ssco2 = v.cycleSales[cy] * v.tpCo2t[lastTPindex, 5, fi];
+                    ssco2 = v.cycleSales[cy] * v.tpCo2t[lastTPindex, SWT, fi];
                 }
                 else if (co2Flag.Equals("gd"))
                 {
-                    ssco2 = v.cycleSales[cy] * v.gdCo2t[lastTPindex, 5, fi];
+                    ssco2 = v.cycleSales[cy] * v.gdCo2t[lastTPindex, SWT, fi];
                 }
                 else if (co2Flag.Equals("cr"))
                 {
-                    ssco2 = v.cycleSales[cy] * v.crCo2t[lastTPindex, 5];
+                    ssco2 = v.cycleSales[cy] * v.crCo2t[lastTPindex, SWT];
                 }
                 else if (co2Flag.Equals("rf"))
                 {
-                    ssco2 = v.cycleSales[cy] * v.rfCo2t[lastTPindex, 5];
+                    ssco2 = v.cycleSales[cy] * v.rfCo2t[lastTPindex, SWT];
                 }
                 tsl += v.cycleSales[cy];
                 tco2 += ssco2;
@@ -333,9 +333,9 @@ namespace Model
         /// </summary>
         public double ComputeAvgkWhmi(List<Vehicle> vehicles, int fi, int cy)
         {
-            double tco2 = 0; // total CO2
+            double totKWhMi = 0; // total kWh/mi
             double tsl = 0; // total sales
-            double avgco2 = 0;
+            double avgKWhMi = 0;
             double ssco2 = 0;
             double kWmi = 0;
             Fuel f = new Fuel();
@@ -346,13 +346,13 @@ namespace Model
                 kWmi = 0;
                 kWmi = v.cycleSales[cy] * v.kWhMi[lastTPindex, SWT, fi];
                 tsl += v.cycleSales[cy];
-                tco2 += kWmi;
+                totKWhMi += kWmi;
             }
             if (tsl > 0)
             {
-                avgco2 = tco2 / tsl;
+                avgKWhMi = totKWhMi / tsl;
             }
-            return avgco2;
+            return avgKWhMi;
         }
 
         /// <summary>
@@ -439,7 +439,7 @@ namespace Model
         {
             VehicleUse vu = new Model.VehicleUse();
 
-            double Co2avg = 0;
+            double kWhMiAvg = 0;
             double c1 = 0;
             for (int i = 1; i < cars.Count; i++)
             {
@@ -452,8 +452,8 @@ namespace Model
                 c2 += trucks[i].cycleSales[cy];
             }
             c2 = c2 * vu.totTruckVMT;
-            Co2avg = ((c1 * carkWhMiavg) + (c2 * trkkWhMiavg)) / (c1 + c2);
-            return Co2avg;
+            kWhMiAvg = ((c1 * carkWhMiavg) + (c2 * trkkWhMiavg)) / (c1 + c2);
+            return kWhMiAvg;
         }
 
         /// <summary>

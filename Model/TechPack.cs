@@ -79,7 +79,7 @@ namespace Model
         {
             // Lifetime fuel savings are priced over payback years, discounted by DRx, and then
             // netted against techCost.
-            Double TARF = -1;
+            Double tarf = -1;
             Double tgid = 0;
             Double gid = 0;
             Fuel fo = new Fuel();
@@ -162,7 +162,7 @@ namespace Model
             switch (Option)
             {
                 case 1:
-                    TARF = tgid;
+                    tarf = tgid;
                     break;
                 case 2:
                     // Option 2 multiplies gap back in and prices per discounted mile. Option 3
@@ -176,7 +176,7 @@ namespace Model
                     {
                         gid = 0;
                     }
-                    TARF = (gid * 1000); //g/mi
+                    tarf = (gid * 1000); //g/mi
                     break;
                 case 3:
                     if (cost != 0)
@@ -187,19 +187,19 @@ namespace Model
                     {
                         gid = 0;
                     }
-                    TARF = (gid * 1000);  //g/mi
+                    tarf = (gid * 1000);  //g/mi
                     break;
             }
 
             // NaN becomes a very large value, so the pack ranks as unattractive instead of being
             // chosen.
-            if (Double.IsNaN(TARF))
+            if (Double.IsNaN(tarf))
             {
                 Flags.DataWarning = true;
                 TraceLogger.l.TraceError("\tData Error in ComputeTARF.  TARF is NaN.  Returning 10E10");
-                TARF = 0.1E12;
+                tarf = 0.1E12;
             }
-            return TARF;
+            return tarf;
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace Model
     public class TechnologyTrack : DataAccess.TechnologyTrack
     {
         /// <summary>
-        /// Not used in the shown code.
+        /// Not used.
         /// </summary>
         private const int MAXPAK = 50;
         private double[,,] _TechPacks;

@@ -55,13 +55,13 @@ namespace Model
         }
 
         /// <summary>
-        /// The arrays are sized only when lv &gt; 1. At lower levels they stay null, and pack
+        /// The arrays are sized only past the Baseline phase. In that phase they stay null, and pack
         /// methods would throw.
         /// </summary>
-        public void GetById(Int32 id, int cy, Int32 lv)
+        public void GetById(Int32 id, int cy, Int32 phase)
         {
             base.GetById(id);
-            if (lv > 1)
+            if (phase > (int)DataAccess.Enumerations.SimulationPhase.Baseline)
             {
                 TechPack tp = new TechPack();
                 Int32 tpac = tp.GetPackCountForCycleAndTypeNo(cy, this.typeNo);
@@ -176,15 +176,15 @@ namespace Model
 
         public Int32 GetLastTechPack(List<TechPack> TechPacks)
         {
-            Int32 GetLastTechPack = 0;
+            Int32 last = 0;
             for (int i = 1; i < TechPacks.Count; i++)
             {
                 if (TechPacks[i].Used)
                 {
-                    GetLastTechPack = i;
+                    last = i;
                 }
             }
-            return GetLastTechPack;
+            return last;
         }
 
         /// <summary>
@@ -196,12 +196,12 @@ namespace Model
             //Reinitialize variables boofer from a change to MaxCA in e.g., ComputeTechPackSFx
             //when ApplyTechPack is called properly after a curve shift and the return of ComputeStringency
             // these are properly initialized again in ApplyTechPack to remove booufer from a VS CAFE MaxCA change,a nd perhaps others
-            v.tpCo2t[no, 5, 0] = 0.0;
-            v.gdCo2t[no, 5, 0] = 0.0;
-            v.crCo2t[no, 5] = 0.0;
-            v.rfCo2t[no, 5] = 0.0;
-            v.Co2t[no, 5, 0] = 0.0;
-            v.kWhMi[no, 5, 0] = 0.0;
+            v.tpCo2t[no, SWT, 0] = 0.0;
+            v.gdCo2t[no, SWT, 0] = 0.0;
+            v.crCo2t[no, SWT] = 0.0;
+            v.rfCo2t[no, SWT] = 0.0;
+            v.Co2t[no, SWT, 0] = 0.0;
+            v.kWhMi[no, SWT, 0] = 0.0;
             v.TechPacks[no].AvgCost = 0.0;
 
             for (int i = 0; i <= no; i++)
@@ -209,19 +209,19 @@ namespace Model
 
                 //this seemed to run faster than calling each function that recomputed the values again & again for each call
                 //through recursion.  The TrF will be used when the ones stored are overwritten. 
-                v.tpCo2t[no, 5, 0] += v.tpCo2t[i, 2, 0] * v.TechPackSFx[no, i];
+                v.tpCo2t[no, SWT, 0] += v.tpCo2t[i, NEW, 0] * v.TechPackSFx[no, i];
 
-                v.kWhMi[no, 5, 0] += v.kWhMi[i, 2, 0] * v.TechPackSFx[no, i];
+                v.kWhMi[no, SWT, 0] += v.kWhMi[i, NEW, 0] * v.TechPackSFx[no, i];
 
-                v.gdCo2t[no, 5, 0] += v.gdCo2t[i, 2, 0] * v.TechPackSFx[no, i];
+                v.gdCo2t[no, SWT, 0] += v.gdCo2t[i, NEW, 0] * v.TechPackSFx[no, i];
 
-                v.crCo2t[no, 5] += v.crCo2t[i, 2] * v.TechPackSFx[no, i];
+                v.crCo2t[no, SWT] += v.crCo2t[i, NEW] * v.TechPackSFx[no, i];
 
-                v.rfCo2t[no, 5] += v.rfCo2t[i, 2] * v.TechPackSFx[no, i];
+                v.rfCo2t[no, SWT] += v.rfCo2t[i, NEW] * v.TechPackSFx[no, i];
 
                 // The total uses OEB[i] in place of crCo2t, so it is not the sum of the component
                 // totals above.
-                v.Co2t[no, 5, 0] += (v.tpCo2t[i, 2, 0] + v.gdCo2t[i, 2, 0] + v.OEB[i] + v.rfCo2t[i, 2]) * v.TechPackSFx[no, i];
+                v.Co2t[no, SWT, 0] += (v.tpCo2t[i, NEW, 0] + v.gdCo2t[i, NEW, 0] + v.OEB[i] + v.rfCo2t[i, NEW]) * v.TechPackSFx[no, i];
 
                 v.TechPacks[no].AvgCost += v.TechPacks[i].EffCost * v.TechPackSFx[no, i];
             }
