@@ -927,9 +927,9 @@ namespace CCMDataAccess
                 bool manufFound = false; 
                 foreach (DataRow dr in distinctValues.Rows)
 	            {
-                    string drMfr = drow[0].ToString().ToLower().Trim(); 
-                    string drVehicleFile = dr[0].ToString().ToLower().Trim();
-                    if (drMfr == drVehicleFile)
+                    string mfrSheetName = drow[0].ToString().ToLower().Trim(); 
+                    string vehicleSheetMfr = dr[0].ToString().ToLower().Trim();
+                    if (mfrSheetName == vehicleSheetMfr)
                     {
                         manufFound = true; 
                         break;

@@ -39,7 +39,7 @@ namespace CCMDataAccess
                     {
                         // This is a mid-year discount factor rounded to 6 decimals. For example, a
                         // rate of 0.03 in year 1 gives 1.015 / 1.03 = 0.985437.
-                        DRx[i] = (double)System.Math.Round((1 + 0.5 * DiscountRate) / System.Math.Pow(1 + DiscountRate, i), 6);
+                        DRx[i] = System.Math.Round((1 + 0.5 * DiscountRate) / System.Math.Pow(1 + DiscountRate, i), 6);
                     }
                 }
 

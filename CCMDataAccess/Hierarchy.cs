@@ -104,18 +104,18 @@ namespace CCMDataAccess
                 }
 
 
-                var fvc = ChildLev2.First();
+                var pivot = ChildLev2.First();
 
                 foreach (var ss in ChildLev2)
                 {
                     for (var cycle = 1; cycle <= GlobalPar.NumCycles; cycle++)
                     {
-                        // Calibrates each child's constant against the first child (fvc), so fvc's
+                        // Calibrates each child's constant against the first child (pivot), so pivot's
                         // own constant comes out as zero. Scaling the log-sum by the ratio of this
                         // level's slope to the first grandchild's slope acts as the nesting
                         // coefficient. Zero baseline sales make Math.Log return negative infinity,
                         // which then spreads through the utilities.
-                        ss.Constant[cycle] = (fvc.PriceSlope / fvc.ChildVehClasses.First().PriceSlope) * Math.Log(fvc.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(fvc.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
+                        ss.Constant[cycle] = (pivot.PriceSlope / pivot.ChildVehClasses.First().PriceSlope) * Math.Log(pivot.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(pivot.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
                         // Writes BaselineExpUtility on the same pass that uses it. This is safe
                         // only because the constant above reads the grandchildren's baseline
                         // values, not this level's.
@@ -165,13 +165,13 @@ namespace CCMDataAccess
                 }
 
 
-                var fvc = ChildLev2.First();
+                var pivot = ChildLev2.First();
 
                 foreach (var ss in ChildLev2)
                 {
                     for (var cycle = 1; cycle <= GlobalPar.NumCycles; cycle++)
                     {
-                        ss.Constant[cycle] = (fvc.PriceSlope / fvc.ChildVehClasses.First().PriceSlope) * Math.Log(fvc.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(fvc.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
+                        ss.Constant[cycle] = (pivot.PriceSlope / pivot.ChildVehClasses.First().PriceSlope) * Math.Log(pivot.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(pivot.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
                         ss.BaselineUtility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.BaselineExpUtility[cycle]));
                         ss.BaselineExpUtility[cycle] = Math.Exp(ss.BaselineUtility[cycle]);
                         ss.Utility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildVehClasses.First().PriceSlope) * Math.Log(ss.ChildVehClasses.Sum(vv => vv.ExpUtility[cycle]));
@@ -395,13 +395,13 @@ namespace CCMDataAccess
                 //Utilities, exp utilities and shares
                 if (ItemCount > 0)
                 {
-                    var fvc = ChildLev1.First();
+                    var pivot = ChildLev1.First();
 
                     foreach (var ss in ChildLev1)
                     {
                         for (var cycle = 1; cycle <= GlobalPar.NumCycles; cycle++)
                         {
-                            ss.Constant[cycle] = (fvc.PriceSlope / fvc.ChildLev2.First().PriceSlope) * Math.Log(fvc.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(fvc.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
+                            ss.Constant[cycle] = (pivot.PriceSlope / pivot.ChildLev2.First().PriceSlope) * Math.Log(pivot.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(pivot.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
                             ss.BaselineUtility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle]));
                             ss.BaselineExpUtility[cycle] = Math.Exp(ss.BaselineUtility[cycle]);
                             ss.Utility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.ExpUtility[cycle]));
@@ -457,12 +457,12 @@ namespace CCMDataAccess
                 //Utilities, exp utilities and shares
                 if (ItemCount > 0)
                 {
-                    var fvc = ChildLev1.First();
+                    var pivot = ChildLev1.First();
                     foreach (var ss in ChildLev1)
                     {
                         for (var cycle = 1; cycle <= GlobalPar.NumCycles; cycle++)
                         {
-                            ss.Constant[cycle] = (fvc.PriceSlope / fvc.ChildLev2.First().PriceSlope) * Math.Log(fvc.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(fvc.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
+                            ss.Constant[cycle] = (pivot.PriceSlope / pivot.ChildLev2.First().PriceSlope) * Math.Log(pivot.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) - Math.Log(pivot.BaselineSales[cycle]) - (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle])) + Math.Log(ss.BaselineSales[cycle]);
                             ss.BaselineUtility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.BaselineExpUtility[cycle]));
                             ss.BaselineExpUtility[cycle] = Math.Exp(ss.BaselineUtility[cycle]);
                             ss.Utility[cycle] = ss.Constant[cycle] + (ss.PriceSlope / ss.ChildLev2.First().PriceSlope) * Math.Log(ss.ChildLev2.Sum(vv => vv.ExpUtility[cycle]));

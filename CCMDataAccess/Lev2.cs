@@ -22,22 +22,22 @@ namespace CCMDataAccess
         public Lev2(string id)
         {
             //Populate member variables
-            var lev2PK = DataHandler.dsCCM.Lev2.FindByLev2Id(id);
-            if (lev2PK != null)
+            var lev2Row = DataHandler.dsCCM.Lev2.FindByLev2Id(id);
+            if (lev2Row != null)
             {
                 this._lev2Id = id;
                 // An empty Elasticity string leaves the elasticity at 0, which makes every class
                 // price slope 0 when there are two or more classes. double.Parse follows the
                 // current culture.
-                if (!string.IsNullOrEmpty(lev2PK.Elasticity))
+                if (!string.IsNullOrEmpty(lev2Row.Elasticity))
                 {
-                    this._elasticity = double.Parse(lev2PK.Elasticity);
+                    this._elasticity = double.Parse(lev2Row.Elasticity);
                 }
 
-                this._lev1Id = lev2PK.Lev1Id;
+                this._lev1Id = lev2Row.Lev1Id;
             }
             //Populate VehCkass
-            CCMData.VehClassRow[] vehClasses = lev2PK == null ? new CCMData.VehClassRow[0] : lev2PK.GetVehClassRows();
+            CCMData.VehClassRow[] vehClasses = lev2Row == null ? new CCMData.VehClassRow[0] : lev2Row.GetVehClassRows();
             VehClass vc;
             foreach (var veh in vehClasses)
             {

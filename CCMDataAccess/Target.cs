@@ -18,12 +18,12 @@ namespace CCMDataAccess
         // Refills the targets from the IntermediateTarget rows; run_CCM calls it on every run.
         internal static void Load()
         {
-            CCMData dataHandler = DataHandler.dsCCM;
+            CCMData ds = DataHandler.dsCCM;
             for (int i = 1; i <= GlobalPar.NumCycles; i++)
             {
                 CarTrg[i] = TruckTrg[i] = 0.0;
                 // Cycles with no target row keep 0.0 in both arrays.
-                CCMData.IntermediateTargetRow iTarget = dataHandler.IntermediateTarget.FindByCycle(i);
+                CCMData.IntermediateTargetRow iTarget = ds.IntermediateTarget.FindByCycle(i);
                 if (iTarget != null)
                 {
                     // Ends holding the last cycle found in the table.

@@ -21,23 +21,23 @@ namespace CCMDataAccess
         public VehClass(int classId)
         {
             //Populate member variables
-            var vehClassPK = DataHandler.dsCCM.VehClass.FindByClassId(classId);
-            if (vehClassPK != null)
+            var vehClassRow = DataHandler.dsCCM.VehClass.FindByClassId(classId);
+            if (vehClassRow != null)
             {
                 this._classId = classId;
-                this._className = vehClassPK.Name;
+                this._className = vehClassRow.Name;
                 // With an empty Elasticity string, the elasticity stays 0 and, with two or more
                 // vehicles, the slope is 0.
-                if (!string.IsNullOrEmpty(vehClassPK.Elasticity))
+                if (!string.IsNullOrEmpty(vehClassRow.Elasticity))
                 {
-                    this._elasticity = double.Parse(vehClassPK.Elasticity);
+                    this._elasticity = double.Parse(vehClassRow.Elasticity);
                 }
 
-                this._lev2Id= vehClassPK.Lev2Id;
+                this._lev2Id= vehClassRow.Lev2Id;
             }
 
             //Populate Vehicle
-            CCMData.VehicleRow[] vehicles = vehClassPK == null ? new CCMData.VehicleRow[0] : vehClassPK.GetVehicleRows();
+            CCMData.VehicleRow[] vehicles = vehClassRow == null ? new CCMData.VehicleRow[0] : vehClassRow.GetVehicleRows();
             Vehicle vch;
             foreach (var veh in vehicles)
             {

@@ -164,8 +164,7 @@ namespace CCMDataAccess
                     colName = "BaselineMPG";
                     if (!string.IsNullOrEmpty(Veh[colName].ToString()))
                         _baselineMPG[i] = Double.Parse(Veh[colName].ToString());
-                    double temp = Veh.BaselineCO2;
-                    if (!string.IsNullOrEmpty(temp.ToString()))
+                    if (!string.IsNullOrEmpty(Veh.BaselineCO2.ToString()))
                         BaselineCo2[i] = Veh.BaselineCO2;
                 }
                 for (int i = 1; i < _MPG.Length; i++)
@@ -207,7 +206,7 @@ namespace CCMDataAccess
                 }
             }
             //For calculation of fuel saving
-            Fuel Fuel = new Fuel(this.FuelType);
+            Fuel fuel = new Fuel(this.FuelType);
             //For calculaton of fuel cost
             VehicleUse VehUse = new VehicleUse();
             // VMT by age and total VMT come from the same fleet split as the CO2 target, so
@@ -217,7 +216,7 @@ namespace CCMDataAccess
 
             // Set when any cycle hits a zero MPG; it is reported once after all cycles are
             // processed.
-            Boolean ChkCOV = false;
+            Boolean zeroMpgFound = false;
             for (int j = 1; j <= GlobalPar.NumCycles; j++)
             {
                 for (int i = 1; i <= GlobalPar.PayPeriod; i++)
@@ -227,17 +226,17 @@ namespace CCMDataAccess
                     if ((this.BaselineMPG[j] != 0) && (this.MPG[j] != 0))
                     {
                         // Fuel price is indexed by cycle and year together: cycle j starts at
-                        // offset (j - 1) * 5, so j = 2, i = 1 reads Fuel.Price[6]. Each year's
+                        // offset (j - 1) * 5, so j = 2, i = 1 reads fuel.Price[6]. Each year's
                         // cost is price / (MPG * OnRoadDiscount) * VMT for that age * DRx discount
                         // factor, summed over the payback years.
-                        this.BaselineFuelCost[j] += Fuel.Price[i + (j - 1) * 5] * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
-                        this.FuelCost[j] += Fuel.Price[i + (j - 1) * 5] * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.BaselineFuelCost[j] += fuel.Price[i + (j - 1) * 5] * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.FuelCost[j] += fuel.Price[i + (j - 1) * 5] * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                         //Cost of fuel (with consumption tax subtracted)
-                        this.BaselineFuelCost2[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
-                        this.FuelCost2[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.BaselineFuelCost2[j] += (fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.FuelCost2[j] += (fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                     }
                     else
-                    { ChkCOV = true; break; }
+                    { zeroMpgFound = true; break; }
                 }
                 // Full-life totals run over every age covered by DRx rather than only the payback
                 // period, using the price with 0.4 subtracted, as in the second payback figures.
@@ -246,8 +245,8 @@ namespace CCMDataAccess
                 {
                     if ((this.BaselineMPG[j] != 0) && (this.MPG[j] != 0))
                     {
-                        this.TotBaselineFuelCost[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
-                        this.TotFuelCost[j] += (Fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.TotBaselineFuelCost[j] += (fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.BaselineMPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
+                        this.TotFuelCost[j] += (fuel.Price[i + (j - 1) * 5] - 0.4) * 1 / (this.MPG[j] * GlobalPar.OnRoadDiscount) * (VMT[i]) * GlobalPar.DRx[i];
                     }
 
                 }
@@ -263,7 +262,7 @@ namespace CCMDataAccess
             // before the break.
             try
             {
-                if (ChkCOV == true)
+                if (zeroMpgFound == true)
                 {
                     throw new System.IO.InvalidDataException("Zero MPG value");
                 }
