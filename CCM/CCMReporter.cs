@@ -56,13 +56,13 @@ namespace CCM
             HSSFCellStyle percentStyle2 = (HSSFCellStyle)hssfworkbook.CreateCellStyle();
             percentStyle2.DataFormat = format.GetFormat("0.0%");
             
-            HSSFFont titleStyle = (HSSFFont)hssfworkbook.CreateFont();
-            titleStyle.IsItalic = true;
-            titleStyle.Underline = FontUnderlineType.Single; // single underline
-            titleStyle.FontHeightInPoints = 10;            
+            HSSFFont titleFont = (HSSFFont)hssfworkbook.CreateFont();
+            titleFont.IsItalic = true;
+            titleFont.Underline = FontUnderlineType.Single; // single underline
+            titleFont.FontHeightInPoints = 10;            
             // This style is used only for the category heading cells of the aggregate sheet.
             HSSFCellStyle highlightStyle = (HSSFCellStyle)hssfworkbook.CreateCellStyle();
-            highlightStyle.SetFont(titleStyle);            
+            highlightStyle.SetFont(titleFont);            
 
             #endregion
 
@@ -233,9 +233,7 @@ namespace CCM
             double MPGratio;
             double ratio;
             double Revenueratio;
-            double CSratio;
             double ColDeltaCS;
-            double ColDeltaTotalCS;
             #endregion
 
             #endregion
@@ -306,8 +304,7 @@ namespace CCM
                     ccsratio.CellStyle = priceStyle;
                     // Consumer surplus rows have only a predicted value per cycle; no baseline or
                     // change is written.
-                    CSratio = RootNode.DeltaCS2[iCycle];
-                    ccsratio.SetCellValue(CSratio);
+                    ccsratio.SetCellValue(RootNode.DeltaCS2[iCycle]);
                     j++;
                     j++;
                 }
@@ -321,8 +318,7 @@ namespace CCM
                     j++;
                     HSSFCell cTotalCS = (HSSFCell)tmprow.CreateCell(j++);
                     cTotalCS.CellStyle = priceStyle;                    
-                    ColDeltaTotalCS = RootNode.DeltaTotalCS[iCycle];
-                    cTotalCS.SetCellValue(ColDeltaTotalCS);
+                    cTotalCS.SetCellValue(RootNode.DeltaTotalCS[iCycle]);
                     j++;
                     j++;
                 }
@@ -710,7 +706,7 @@ namespace CCM
                     // A new footprint object is computed for every cycle, and its baseFP and FP
                     // are read for that cycle only.
                     Lev2FootPrint myFP = new Lev2FootPrint();
-                    myFP.calcualteFP(AllVehicles, iCycle);
+                    myFP.calculateFP(AllVehicles, iCycle);
                     HSSFCell ccsratio = (HSSFCell)tmprow.CreateCell(j++);
                     ccsratio.CellStyle = mpgStyle;
                     ccsratio.SetCellValue(myFP.baseFP);
@@ -739,7 +735,7 @@ namespace CCM
                     // This overload takes the fleet node as well as the full vehicle list, so only
                     // that fleet's footprint is reported. The fleet row above uses the overload
                     // that takes all vehicles.
-                    myFP.calcualteFP(Car, AllVehicles, iCycle);
+                    myFP.calculateFP(Car, AllVehicles, iCycle);
                     HSSFCell ccsratio = (HSSFCell)tmprow.CreateCell(j++);
                     ccsratio.CellStyle = mpgStyle;
                     ccsratio.SetCellValue(myFP.baseFP);
@@ -765,7 +761,7 @@ namespace CCM
                 for (int iCycle = 1; iCycle <= GlobalPar.NumCycles; iCycle++)
                 {
                     Lev2FootPrint myFP = new Lev2FootPrint();
-                    myFP.calcualteFP(Truck, AllVehicles, iCycle);
+                    myFP.calculateFP(Truck, AllVehicles, iCycle);
                     HSSFCell ccsratio = (HSSFCell)tmprow.CreateCell(j++);
                     ccsratio.CellStyle = mpgStyle;
                     ccsratio.SetCellValue(myFP.baseFP);
@@ -791,7 +787,7 @@ namespace CCM
                 for (int iCycle = 1; iCycle <= GlobalPar.NumCycles; iCycle++)
                 {
                     Lev2FootPrint myFP = new Lev2FootPrint();
-                    myFP.calcualteFP(UltraLuxury, AllVehicles, iCycle);
+                    myFP.calculateFP(UltraLuxury, AllVehicles, iCycle);
                     HSSFCell ccsratio = (HSSFCell)tmprow.CreateCell(j++);
                     ccsratio.CellStyle = mpgStyle;
                     ccsratio.SetCellValue(myFP.baseFP);

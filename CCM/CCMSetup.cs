@@ -23,22 +23,20 @@ namespace CCM
         /// </summary>
         private string scenarioName = string.Empty;
         // Main function of CCM
-        public DataTable run_CCM(string scenarioName, int sn_id, DataTable Omega_CCMVehicle, DataTable Omega_Economics, DataTable Omega_Target, DataTable Omega_Fuel, DataTable Omega_VehicleUse, DataTable Omega_Logit, string outputpath, int currentIteration, string log_output)
+        public DataTable run_CCM(string scenarioName, int scenarioId, DataTable Omega_CCMVehicle, DataTable Omega_Economics, DataTable Omega_Target, DataTable Omega_Fuel, DataTable Omega_VehicleUse, DataTable Omega_Logit, string outputpath, int currentIteration, string deactivateTextFiles)
         {
             TraceLogger.l.TraceError("===================================================================================================");
             TraceLogger.l.TraceError("CCM execution started at: " + DateTime.Now.ToLocalTime());
             TraceLogger.l.TraceError("+++++ Now processing CCM Iteration " + currentIteration.ToString("#0") + " +++++");
 
-            DateTime dSetup = DateTime.Now;
-            long setupStartTicks = dSetup.Ticks;
+            long setupStartTicks = DateTime.Now.Ticks;
 
-            BuildNewDataSet(scenarioName, sn_id, Omega_CCMVehicle, Omega_Economics, Omega_Target, Omega_Fuel, Omega_VehicleUse, Omega_Logit);
+            BuildNewDataSet(scenarioName, scenarioId, Omega_CCMVehicle, Omega_Economics, Omega_Target, Omega_Fuel, Omega_VehicleUse, Omega_Logit);
             CheckDataSet();
 
-            CCMData d = DataHandler.dsCCM;
             // GlobalPar is static, so if the table holds several rows, the values of the last
             // non-null row are the ones kept.
-            CCMData.GlobalParRow[] globalRows = (CCMData.GlobalParRow[])d.GlobalPar.Select();
+            CCMData.GlobalParRow[] globalRows = (CCMData.GlobalParRow[])DataHandler.dsCCM.GlobalPar.Select();
             foreach (var item in globalRows)
             {
                 if (item != null)
@@ -53,7 +51,7 @@ namespace CCM
                     GlobalPar.NumCycles = 1;
                     // Index 0 is never written. All per-cycle arrays are used from index 1.
                     for (int t = 1; t < GlobalPar.DRx.Length; t++)
-                        GlobalPar.DRx[t] = (double)Math.Round((1 + 0.5 * GlobalPar.DiscountRate) / Math.Pow((1 + GlobalPar.DiscountRate), t), 6);
+                        GlobalPar.DRx[t] = Math.Round((1 + 0.5 * GlobalPar.DiscountRate) / Math.Pow((1 + GlobalPar.DiscountRate), t), 6);
                 }
             }
 
@@ -63,13 +61,13 @@ namespace CCM
             // The tree is built from the dataset just loaded, so this must come after
             // BuildNewDataSet.
             Root root = new Root();
-            List<Lev1> Lev1 = new List<Lev1>();
+            List<Lev1> level1 = new List<Lev1>();
             List<Lev2> level2 = new List<Lev2>();
             List<VehClass> vehClass = new List<VehClass>();
             List<Vehicle> vehicle = new List<Vehicle>();
 
-            Lev1 = root.ChildLev0.First().ChildLev1;
-            foreach (Lev1 lev1 in Lev1)
+            level1 = root.ChildLev0.First().ChildLev1;
+            foreach (Lev1 lev1 in level1)
             {
                 level2.AddRange(lev1.ChildLev2);
             }
@@ -87,10 +85,10 @@ namespace CCM
             }
 
             // find "Buy" node
-            Lev0 lev_1 = root.ChildLev0.Find(n => n.Lev0Id == "Buy");
+            Lev0 buyNode = root.ChildLev0.Find(n => n.Lev0Id == "Buy");
 
             // find lev1 passenger node, which is the same as node "Buy" for the final ccm output
-            Lev1 buy_passnger = lev_1.ChildLev1.Find(n => n.Lev1Id == "Passenger");
+            Lev1 buy_passenger = buyNode.ChildLev1.Find(n => n.Lev1Id == "Passenger");
             // Cargo and Ultra Prestige are taken from the first Lev0 node, while Passenger comes
             // from the "Buy" node. They coincide only when "Buy" is the first Lev0 node.
             Lev1 buy_cargo = root.ChildLev0.First().ChildLev1.Find(n => n.Lev1Id == "Cargo");
@@ -98,7 +96,7 @@ namespace CCM
 
             #region baseline quantities
 
-            foreach (Lev1 lev in Lev1)
+            foreach (Lev1 lev in level1)
             {
                 // calculate lev1 baseline sales
                 for (int t = 1; t <= GlobalPar.NumCycles; t++)
@@ -119,7 +117,7 @@ namespace CCM
                     // Turns the conditional share into an unconditional one, for example 0.5 of a
                     // Lev1 share of 0.4 gives 0.2. This needs Lev1 shares to be final, so levels
                     // must be processed top down in this order.
-                    lev.Share[t] = lev.ConditionalShare[t] * Lev1.Find(n => n.Lev1Id == lev.Lev1Id).Share[t];
+                    lev.Share[t] = lev.ConditionalShare[t] * level1.Find(n => n.Lev1Id == lev.Lev1Id).Share[t];
                     lev.Sales[t] = root.MarketSize[t] * root.Share_Buy[t] * lev.Share[t];
                 }
             }
@@ -148,7 +146,7 @@ namespace CCM
                 {
                     // Baseline share is measured against the baseline sales of the "Buy" node, not
                     // against the vehicle's class.
-                    veh.BaselineShare[t] = veh.BaselineSales[t] / lev_1.BaselineSales[t];
+                    veh.BaselineShare[t] = veh.BaselineSales[t] / buyNode.BaselineSales[t];
                     veh.BaselineRevenue[t] = veh.BaselinePrice[t] * veh.BaselineSales[t];
                     veh.Share[t] = veh.ConditionalShare[t] * vehClass.Find(n => n.ClassId == veh.ClassId).Share[t];
                     veh.Sales[t] = root.MarketSize[t] * root.Share_Buy[t] * veh.Share[t];
@@ -195,35 +193,35 @@ namespace CCM
                 {
                     // Every aggregate below relies on the copy loop above having run for this
                     // manufacturer.
-                    mfr.BaselineSales[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]));
-                    mfr.Sales[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Sales[t]));
+                    mfr.BaselineSales[t] = mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]);
+                    mfr.Sales[t] = mfr.ChildVehicles.Sum(vh => vh.Sales[t]);
                     // Sales-weighted harmonic mean. With 100 units at 20 and 100 at 40: 200 / (5 +
                     // 2.5) = 26.67. Zero total sales gives 0/0, and NaN is reset to 0. Only NaN is
                     // reset, not infinity.
-                    mfr.BaselineMeanMPG[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] / vh.BaselineMPG[t]));
-                    if (double.IsNaN((double)mfr.BaselineMeanMPG[t])) { mfr.BaselineMeanMPG[t] = 0; }
+                    mfr.BaselineMeanMPG[t] = mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] / vh.BaselineMPG[t]);
+                    if (double.IsNaN(mfr.BaselineMeanMPG[t])) { mfr.BaselineMeanMPG[t] = 0; }
                     // The OMEGA variants weight the new MPG or CO2 by baseline sales. This
                     // separates the effect of technology from the shift in sales mix.
-                    mfr.OMEGAMeanMPG[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] / vh.MPG[t]));
-                    if (double.IsNaN((double)mfr.OMEGAMeanMPG[t])) { mfr.OMEGAMeanMPG[t] = 0; }
-                    mfr.MeanMPG[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Sales[t]) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] / vh.MPG[t]));
-                    if (double.IsNaN((double)mfr.MeanMPG[t])) { mfr.MeanMPG[t] = 0; }
-                    mfr.BaselineMeanCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.BaselineCo2[t] * vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]));
-                    if (double.IsNaN((double)mfr.BaselineMeanCO2[t])) { mfr.BaselineMeanCO2[t] = 0; }
-                    mfr.OMEGAMeanCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]));
-                    if (double.IsNaN((double)mfr.OMEGAMeanCO2[t])) { mfr.OMEGAMeanCO2[t] = 0; }
-                    mfr.MeanCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.Sales[t]) / mfr.ChildVehicles.Sum(vh => vh.Sales[t]));
-                    if (double.IsNaN((double)mfr.MeanCO2[t])) { mfr.MeanCO2[t] = 0; }
+                    mfr.OMEGAMeanMPG[t] = mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] / vh.MPG[t]);
+                    if (double.IsNaN(mfr.OMEGAMeanMPG[t])) { mfr.OMEGAMeanMPG[t] = 0; }
+                    mfr.MeanMPG[t] = mfr.ChildVehicles.Sum(vh => vh.Sales[t]) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] / vh.MPG[t]);
+                    if (double.IsNaN(mfr.MeanMPG[t])) { mfr.MeanMPG[t] = 0; }
+                    mfr.BaselineMeanCO2[t] = mfr.ChildVehicles.Sum(vh => vh.BaselineCo2[t] * vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]);
+                    if (double.IsNaN(mfr.BaselineMeanCO2[t])) { mfr.BaselineMeanCO2[t] = 0; }
+                    mfr.OMEGAMeanCO2[t] = mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.BaselineSales[t]) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t]);
+                    if (double.IsNaN(mfr.OMEGAMeanCO2[t])) { mfr.OMEGAMeanCO2[t] = 0; }
+                    mfr.MeanCO2[t] = mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.Sales[t]) / mfr.ChildVehicles.Sum(vh => vh.Sales[t]);
+                    if (double.IsNaN(mfr.MeanCO2[t])) { mfr.MeanCO2[t] = 0; }
                     // Weighted by sales times lifetime VMT, so vehicles driven more count more.
-                    mfr.BaselineVMTCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.BaselineCo2[t] * vh.BaselineSales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] * vh.totVMT));
-                    if (double.IsNaN((double)mfr.BaselineVMTCO2[t])) { mfr.BaselineVMTCO2[t] = 0; }
-                    mfr.OMEGAVMTCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.BaselineSales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] * vh.totVMT));
-                    if (double.IsNaN((double)mfr.OMEGAVMTCO2[t])) { mfr.OMEGAVMTCO2[t] = 0; }
-                    mfr.VMTCO2[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.Sales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] * vh.totVMT));
+                    mfr.BaselineVMTCO2[t] = mfr.ChildVehicles.Sum(vh => vh.BaselineCo2[t] * vh.BaselineSales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] * vh.totVMT);
+                    if (double.IsNaN(mfr.BaselineVMTCO2[t])) { mfr.BaselineVMTCO2[t] = 0; }
+                    mfr.OMEGAVMTCO2[t] = mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.BaselineSales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.BaselineSales[t] * vh.totVMT);
+                    if (double.IsNaN(mfr.OMEGAVMTCO2[t])) { mfr.OMEGAVMTCO2[t] = 0; }
+                    mfr.VMTCO2[t] = mfr.ChildVehicles.Sum(vh => vh.Co2[t] * vh.Sales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] * vh.totVMT);
                     
-                    if (double.IsNaN((double)mfr.VMTCO2[t])) { mfr.VMTCO2[t] = 0; }
-                    mfr.CO2Target[t] = Convert.ToDouble(mfr.ChildVehicles.Sum(vh => vh.Co2Target[t] * vh.Sales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] * vh.totVMT));
-                    if (double.IsNaN((double)mfr.CO2Target[t])) { mfr.CO2Target[t] = 0; }
+                    if (double.IsNaN(mfr.VMTCO2[t])) { mfr.VMTCO2[t] = 0; }
+                    mfr.CO2Target[t] = mfr.ChildVehicles.Sum(vh => vh.Co2Target[t] * vh.Sales[t] * vh.totVMT) / mfr.ChildVehicles.Sum(vh => vh.Sales[t] * vh.totVMT);
+                    if (double.IsNaN(mfr.CO2Target[t])) { mfr.CO2Target[t] = 0; }
 
                 }
 
@@ -232,26 +230,26 @@ namespace CCM
             for (int t = 1; t <= GlobalPar.NumCycles; t++)
             {
                 // Only written to the console. The same sum is recomputed inside DeltaSS.
-                double diff = Convert.ToDouble(vehicle.Sum(vh => (vh.TotFuelSaving[t] - vh.FuelSaving2[t]) * vh.Sales[t]));
+                double diff = vehicle.Sum(vh => (vh.TotFuelSaving[t] - vh.FuelSaving2[t]) * vh.Sales[t]);
                 System.Console.Write("fuelsaving difference     " + diff);
 
                 //The last two terms values are the parameters that need to be calibrated
-                root.DeltaSS[t] = (root.DeltaCS2[t] * root.Sales[t] + Convert.ToDouble(vehicle.Sum(vh => (vh.TotFuelSaving[t] - vh.FuelSaving2[t]) * vh.Sales[t]))) + 0.05 * Convert.ToDouble(vehicle.Sum(ss => ss.Sales[t] * (ss.BaselinePrice[t] + ss.RPE[t]) - ss.BaselineSales[t] * ss.BaselinePrice[t]));            
+                root.DeltaSS[t] = (root.DeltaCS2[t] * root.Sales[t] + vehicle.Sum(vh => (vh.TotFuelSaving[t] - vh.FuelSaving2[t]) * vh.Sales[t])) + 0.05 * vehicle.Sum(ss => ss.Sales[t] * (ss.BaselinePrice[t] + ss.RPE[t]) - ss.BaselineSales[t] * ss.BaselinePrice[t]);            
                 // Converted to a per-unit value by dividing by root sales.
                 root.DeltaSS[t] = root.DeltaSS[t] / root.Sales[t];
-                root.BaselineRevenue[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t] * ss.BaselinePrice[t]));
-                root.OMEGARevenue[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t] * (ss.BaselinePrice[t]+ss.RPE[t])));
-                root.Revenue[t] = Convert.ToDouble(vehicle.Sum(ss => ss.Sales[t] * (ss.BaselinePrice[t] + ss.RPE[t])));
+                root.BaselineRevenue[t] = vehicle.Sum(ss => ss.BaselineSales[t] * ss.BaselinePrice[t]);
+                root.OMEGARevenue[t] = vehicle.Sum(ss => ss.BaselineSales[t] * (ss.BaselinePrice[t]+ss.RPE[t]));
+                root.Revenue[t] = vehicle.Sum(ss => ss.Sales[t] * (ss.BaselinePrice[t] + ss.RPE[t]));
                 // Industry versions of the manufacturer means above, over all vehicles.
-                root.BaselineMeanMPG[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t]) / vehicle.Sum(ss => ss.BaselineSales[t] / ss.BaselineMPG[t]));
-                if (double.IsNaN((double)root.BaselineMeanMPG[t])) { root.BaselineMeanMPG[t] = 0; }
-                root.OMEGAMeanMPG[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t]) / vehicle.Sum(ss => ss.BaselineSales[t] / ss.MPG[t]));
-                if (double.IsNaN((double)root.OMEGAMeanMPG[t])) { root.OMEGAMeanMPG[t] = 0; }
-                root.MeanMPG[t] = Convert.ToDouble(vehicle.Sum(ss => ss.Sales[t]) / vehicle.Sum(ss => ss.Sales[t] / ss.MPG[t]));
-                if (double.IsNaN((double)root.MeanMPG[t])) { root.MeanMPG[t] = 0; }
-                root.BaselineMeanCO2[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t] * ss.BaselineCo2[t]) / vehicle.Sum(ss => ss.BaselineSales[t]));
-                root.OMEGAMeanCO2[t] = Convert.ToDouble(vehicle.Sum(ss => ss.BaselineSales[t] * ss.Co2[t]) / vehicle.Sum(ss => ss.BaselineSales[t]));
-                root.MeanCO2[t] = Convert.ToDouble(vehicle.Sum(ss => ss.Sales[t] * ss.Co2[t]) / vehicle.Sum(ss => ss.Sales[t]));
+                root.BaselineMeanMPG[t] = vehicle.Sum(ss => ss.BaselineSales[t]) / vehicle.Sum(ss => ss.BaselineSales[t] / ss.BaselineMPG[t]);
+                if (double.IsNaN(root.BaselineMeanMPG[t])) { root.BaselineMeanMPG[t] = 0; }
+                root.OMEGAMeanMPG[t] = vehicle.Sum(ss => ss.BaselineSales[t]) / vehicle.Sum(ss => ss.BaselineSales[t] / ss.MPG[t]);
+                if (double.IsNaN(root.OMEGAMeanMPG[t])) { root.OMEGAMeanMPG[t] = 0; }
+                root.MeanMPG[t] = vehicle.Sum(ss => ss.Sales[t]) / vehicle.Sum(ss => ss.Sales[t] / ss.MPG[t]);
+                if (double.IsNaN(root.MeanMPG[t])) { root.MeanMPG[t] = 0; }
+                root.BaselineMeanCO2[t] = vehicle.Sum(ss => ss.BaselineSales[t] * ss.BaselineCo2[t]) / vehicle.Sum(ss => ss.BaselineSales[t]);
+                root.OMEGAMeanCO2[t] = vehicle.Sum(ss => ss.BaselineSales[t] * ss.Co2[t]) / vehicle.Sum(ss => ss.BaselineSales[t]);
+                root.MeanCO2[t] = vehicle.Sum(ss => ss.Sales[t] * ss.Co2[t]) / vehicle.Sum(ss => ss.Sales[t]);
             }
 
             // Weighted sales share based metric for each vehicle-class
@@ -262,16 +260,16 @@ namespace CCM
                     List<Vehicle> relevantVehicles = vehicle.FindAll(vh => vh.ClassId == vc.ClassId);
                     // Sales-weighted footprint of the vehicles in the class. A class with no sales
                     // gives NaN here.
-                    vc.FootPrint[t] = Convert.ToDouble(relevantVehicles.Sum(vh => vh.Sales[t] * vh.FootPrint) / relevantVehicles.Sum(vh => vh.Sales[t]));
-                    vc.BaselineFootPrint[t] = Convert.ToDouble(relevantVehicles.Sum(vh => vh.BaselineSales[t] * vh.FootPrint) / relevantVehicles.Sum(vh => vh.BaselineSales[t]));
+                    vc.FootPrint[t] = relevantVehicles.Sum(vh => vh.Sales[t] * vh.FootPrint) / relevantVehicles.Sum(vh => vh.Sales[t]);
+                    vc.BaselineFootPrint[t] = relevantVehicles.Sum(vh => vh.BaselineSales[t] * vh.FootPrint) / relevantVehicles.Sum(vh => vh.BaselineSales[t]);
                 }
 
             }
-            CCMReporter.GenerateCCMexcel(vehicle, root, lstManufacturers, buy_passnger, buy_cargo, buy_prestige, vehClass, outputpath, scenarioName, currentIteration);
-            // The log workbook is written only when log_output is exactly "n".
-            if (log_output == "n")
+            CCMReporter.GenerateCCMexcel(vehicle, root, lstManufacturers, buy_passenger, buy_cargo, buy_prestige, vehClass, outputpath, scenarioName, currentIteration);
+            // The log workbook is written only when deactivateTextFiles is exactly "n".
+            if (deactivateTextFiles == "n")
             {
-                CCMReporter.GenerateCCMlog(vehicle, root, lstManufacturers, buy_passnger, buy_cargo, buy_prestige, vehClass, outputpath, scenarioName, currentIteration);
+                CCMReporter.GenerateCCMlog(vehicle, root, lstManufacturers, buy_passenger, buy_cargo, buy_prestige, vehClass, outputpath, scenarioName, currentIteration);
             }
             #endregion
             #region Populate the vehicle data output and pass back to Omega
@@ -297,8 +295,7 @@ namespace CCM
 
             #endregion
 
-            DateTime dRun = DateTime.Now;
-            long runCompletionTicks = dRun.Ticks;
+            long runCompletionTicks = DateTime.Now.Ticks;
             // Ticks are 100 ns units, so dividing by 10,000,000 gives seconds.
             double runningTime = (runCompletionTicks - setupStartTicks);
             runningTime = runningTime / 10000000;
@@ -321,20 +318,20 @@ namespace CCM
             DataHandler.dsCCM.Clear();
 
             // The Load methods fill the static dsCCM, so this instance is only a loader.
-            DataHandler dsCreateCCM = new DataHandler();
+            DataHandler loader = new DataHandler();
             try
             {
-                dsCreateCCM.LoadGlobalParTable(scenarioFile);
-                dsCreateCCM.LoadInputValidation(scenarioFile);
-                dsCreateCCM.LoadTargetTable(scenarioFile);
-                dsCreateCCM.LoadVehClassTable(scenarioFile);
-                dsCreateCCM.LoadVehLev2Table(scenarioFile);
-                dsCreateCCM.LoadVehLev1Table(scenarioFile);
-                dsCreateCCM.LoadVehLev0Table(scenarioFile);
-                dsCreateCCM.LoadVehRootTable(scenarioFile);
-                dsCreateCCM.LoadFuelTable(scenarioFile);
-                dsCreateCCM.LoadVehicleUseTable(scenarioFile);
-                dsCreateCCM.LoadManufacturerTable(scenarioFile);
+                loader.LoadGlobalParTable(scenarioFile);
+                loader.LoadInputValidation(scenarioFile);
+                loader.LoadTargetTable(scenarioFile);
+                loader.LoadVehClassTable(scenarioFile);
+                loader.LoadVehLev2Table(scenarioFile);
+                loader.LoadVehLev1Table(scenarioFile);
+                loader.LoadVehLev0Table(scenarioFile);
+                loader.LoadVehRootTable(scenarioFile);
+                loader.LoadFuelTable(scenarioFile);
+                loader.LoadVehicleUseTable(scenarioFile);
+                loader.LoadManufacturerTable(scenarioFile);
             }
             catch (InvalidFileException)
             {
@@ -354,7 +351,7 @@ namespace CCM
         /// <summary>
         /// Fills the static DataHandler.dsCCM from the tables passed in.
         /// </summary>
-        private void BuildNewDataSet(string scenarioName, int sessionId, 
+        private void BuildNewDataSet(string scenarioName, int scenarioId, 
                                      DataTable Omega_CCMVehicle, 
                                      DataTable Omega_Economics,
                                      DataTable Omega_Target, 
@@ -365,23 +362,23 @@ namespace CCM
             // Clear the dataset and refresh
             DataHandler.dsCCM.Clear();
 
-            DataHandler dsCreateCCM = new DataHandler();
+            DataHandler loader = new DataHandler();
             // If one of the caught exceptions is raised, it is passed on, so the model does not
             // run on the tables filled so far.
             try
             {
-                dsCreateCCM.LoadGlobalParTableOmega(scenarioName, sessionId, Omega_Economics); 
+                loader.LoadGlobalParTableOmega(scenarioName, scenarioId, Omega_Economics); 
                 // Manufacturer rows are also derived from this same vehicle table.
-                dsCreateCCM.LoadVehicleTableOmega(Omega_CCMVehicle);
-                dsCreateCCM.LoadIntermediateTargetTableOmega(sessionId, Omega_Target);
-                dsCreateCCM.LoadVehClassTableOmega(Omega_Logit);
-                dsCreateCCM.LoadVehLev2TableOmega(Omega_Logit);
-                dsCreateCCM.LoadVehLev1TableOmega(Omega_Logit);
-                dsCreateCCM.LoadVehLev0TableOmega(Omega_Logit);
-                dsCreateCCM.LoadVehRootTableOmega(Omega_Logit);
-                dsCreateCCM.LoadFuelTableOmega(Omega_Fuel);
-                dsCreateCCM.LoadVehicleUseTableOmega(Omega_VehicleUse);
-                dsCreateCCM.LoadManufacturerTableOmega(Omega_CCMVehicle);
+                loader.LoadVehicleTableOmega(Omega_CCMVehicle);
+                loader.LoadIntermediateTargetTableOmega(scenarioId, Omega_Target);
+                loader.LoadVehClassTableOmega(Omega_Logit);
+                loader.LoadVehLev2TableOmega(Omega_Logit);
+                loader.LoadVehLev1TableOmega(Omega_Logit);
+                loader.LoadVehLev0TableOmega(Omega_Logit);
+                loader.LoadVehRootTableOmega(Omega_Logit);
+                loader.LoadFuelTableOmega(Omega_Fuel);
+                loader.LoadVehicleUseTableOmega(Omega_VehicleUse);
+                loader.LoadManufacturerTableOmega(Omega_CCMVehicle);
             }
             catch (InvalidFileException)
             {

@@ -25,7 +25,7 @@ namespace CCM
         /// <summary>
         /// Writes the pass's CCM input to &lt;pass folder&gt;&lt;name&gt;-NNN-CCM_Input.xls.
         /// </summary>
-        public void generateCCMInputfille(string name, int cIteration)
+        public void generateCCMInputFile(string name, int cIteration)
         {
             DataTable input = CCMInterface.CCMInputData;
             if (input == null)

@@ -32,7 +32,7 @@ namespace ClientUI
         DataSet SummaryOutputDataSet;
         List<string> FilepathList;
         List<string> ScenarioNameList;
-        float numberOfScenarios;
+        float totalPasses;
         #endregion
         #region controls
         private System.ComponentModel.IContainer components = null;
@@ -91,8 +91,8 @@ namespace ClientUI
         private void frmData_Load(object sender, System.EventArgs e)
 		{
             AssemblyInfo ai = new AssemblyInfo();
-            int I = ai.Version.LastIndexOf(".");
-            this.Text = ai.Title + " - " + ai.Version.Substring(0, I);
+            int lastDot = ai.Version.LastIndexOf(".");
+            this.Text = ai.Title + " - " + ai.Version.Substring(0, lastDot);
             picRun.Image = Properties.Resources.blue_car;
             // Run stays off until a scenario file has loaded vehicles and tech packs.
             picRun.Enabled = false;
@@ -231,7 +231,7 @@ namespace ClientUI
 						picRun.Enabled = false;
 					}
 				this.Cursor = System.Windows.Forms.Cursors.Default;
-                scenarioFileValue.Text = scenarioFile.ToString();
+                scenarioFileValue.Text = scenarioFile;
 			}
 		}
 
@@ -270,10 +270,10 @@ namespace ClientUI
             Persistent.Flags.DataWarning = false;
             Persistent.Flags.Warning = false;
             int[] ids = scenario.GetIDs();
-            // numberOfScenarios is the denominator in updateProgressBar. The counter passed in
+            // totalPasses is the denominator in updateProgressBar. The counter passed in
             // goes up once per pass, and updateProgressCounter carries on across scenarios without
             // being reset.
-            numberOfScenarios = float.Parse(scenario.GetCCMIterations().ToString());
+            totalPasses = scenario.GetCCMIterations();
             int updateProgressCounter = 0;
             CCMInterface ccmi = new CCMInterface();
 		    // The loop starts at index 1, so ids[0] is never run. This is also why the status
@@ -307,8 +307,7 @@ namespace ClientUI
                 // Keep the two in step.
                 if (scenario.ccmIterations > 0 || scenario.bypassOmega == 1)
 		        {
-		            bool ccmdata = CheckCCMData(this.scenarioName, ids[i]);
-		            if (ccmdata)
+		            if (CheckCCMData(this.scenarioName, ids[i]))
 		            {
 		                ccmi.setmaxIterations(scenario.ccmIterations, true, scenario.bypassOmega);
 		                ccmi.CopyVehicletoCCMVehicle();
@@ -395,12 +394,11 @@ namespace ClientUI
                                 {
                                     if (ccmi.CCMIterate)
                                     {
-                                        reporter.generateCCMInputfille(this.scenarioName, cIteration);
+                                        reporter.generateCCMInputFile(this.scenarioName, cIteration);
                                     }
                                 }
-                                VGHGDS dh = DataHandler.dsVGHG;
                                 Common.Global.sw.Start("72 - Run CCM");
-                                DataTable newCCMVehicles = ccmi.runCCM(this.scenarioName, ids[i], dh, scenarioPath, cIteration, scenario.bypassOmega);
+                                DataTable newCCMVehicles = ccmi.runCCM(this.scenarioName, ids[i], DataHandler.dsVGHG, scenarioPath, cIteration, scenario.bypassOmega);
                                 Common.Global.sw.Stop("72 - Run CCM");
                                 // Vehicles are updated and convergence is tested only when the
                                 // full model ran. With bypassOmega 1, the loop runs every pass up
@@ -455,7 +453,7 @@ namespace ClientUI
             // "C:\App\Output\". Files are copied only when the chosen folder is somewhere else.
             string outputDirectory = Properties.Settings.Default.OutputDirectory.ToString() + "\\";
             if (! outputDirectory.ToLower().Equals(@".\output\") 
-                  && !outputDirectory.ToLower().Equals(outputPath.ToString().ToLower()))
+                  && !outputDirectory.ToLower().Equals(outputPath.ToLower()))
             {
                 copyFilesToOutputDirectory();
             }
@@ -512,7 +510,7 @@ namespace ClientUI
             }
 
             // The log opens only when a single scenario ran with a single pass.
-            if (ids.Length == 2 && numberOfScenarios == 1 && FilepathList.Count > 0)
+            if (ids.Length == 2 && totalPasses == 1 && FilepathList.Count > 0)
             {
                 DisplayLogFile();
             }
@@ -796,9 +794,9 @@ namespace ClientUI
         private bool CheckCCMData(string scenarioName, int scenarioID)
         {
             DataHandler dh = new DataHandler();
-            bool goodDataCCM = dh.ValidateVehicles();
-            bool goodDataCCM1 = dh.ValidateEconomics(scenarioID);
-            if (!goodDataCCM || !goodDataCCM1 )
+            bool vehiclesValid = dh.ValidateVehicles();
+            bool economicsValid = dh.ValidateEconomics(scenarioID);
+            if (!vehiclesValid || !economicsValid )
             {
                 TraceLogger.l.TraceError("Cannot run CCM because of above errors");
                 return false;
@@ -910,7 +908,7 @@ namespace ClientUI
             {
                 Console.WriteLine(Properties.Settings.Default.OutputDirectory.ToString());
                 // Saved right away, so the folder stays the same across sessions.
-                Properties.Settings.Default.OutputDirectory = folderBrowser.SelectedPath.ToString();
+                Properties.Settings.Default.OutputDirectory = folderBrowser.SelectedPath;
                 Properties.Settings.Default.Save();
                 outputDirectoryValue.Text = Properties.Settings.Default.OutputDirectory.ToString();
             }
@@ -1042,15 +1040,15 @@ namespace ClientUI
                     }
                     Directory.CreateDirectory(tgFP);
                     //make a list of files ot be moved
-                    foreach (string sourceFolderPath in Directory.GetFiles(FilepathList[j]))
+                    foreach (string sourceFile in Directory.GetFiles(FilepathList[j]))
                     {
-                        FileInfo sfi = new FileInfo(sourceFolderPath);
-                        string targetFolderPath = tgFP + sfi.Name;
-                        if (File.Exists(targetFolderPath))
+                        FileInfo sfi = new FileInfo(sourceFile);
+                        string targetFile = tgFP + sfi.Name;
+                        if (File.Exists(targetFile))
                         {
-                            File.Delete(targetFolderPath);
+                            File.Delete(targetFile);
                         }
-                        sfi.CopyTo(targetFolderPath, true);
+                        sfi.CopyTo(targetFile, true);
                         // The source file is deleted after copying, so the local output is
                         // emptied.
                         sfi.Delete();
@@ -1085,7 +1083,7 @@ namespace ClientUI
         }
 
         /// <summary>
-        /// Sets progress from a count out of numberOfScenarios. When copying to another folder,
+        /// Sets progress from a count out of totalPasses. When copying to another folder,
         /// running fills the first half and copying the second.
         /// </summary>
         private void updateProgressBar(float completionRate, bool network_copy)
@@ -1093,17 +1091,17 @@ namespace ClientUI
             int progressValue = 0;
             string outputDirectory = Properties.Settings.Default.OutputDirectory.ToString() + @"\";
             if ( outputDirectory.ToLower().Equals(@".\output\") ||
-            outputDirectory.ToLower().Equals(outputPath.ToString().ToLower()))
+            outputDirectory.ToLower().Equals(outputPath.ToLower()))
             {
                 // For example, a count of 3 out of 6 gives 50.
-                progressValue = Convert.ToInt32((completionRate / numberOfScenarios) * 100);
+                progressValue = Convert.ToInt32((completionRate / totalPasses) * 100);
                 this.progressBar.Value = progressValue;
             }
             else
             {
                 // For example, a count of 3 out of 6 gives 25, shown as is while running. Once the
                 // bar reaches 50, or during copying, 50 is added, giving 75.
-                progressValue = Convert.ToInt32((completionRate / numberOfScenarios) * 0.5 * 100);
+                progressValue = Convert.ToInt32((completionRate / totalPasses) * 0.5 * 100);
                 if ( this.progressBar.Value < 50 && !network_copy )
                 {
                     this.progressBar.Value = progressValue;

@@ -98,7 +98,7 @@ namespace Tests
                 if (ccmi.CCMIterate && ok)
                 {
                     ccmi.updateCCMInputData(sc.bypassOmega);
-                    if (Settings.Default.ccm_input == "y") reporter.generateCCMInputfille(name, c);
+                    if (Settings.Default.ccm_input == "y") reporter.generateCCMInputFile(name, c);
                     DataTable sales = ccmi.runCCM(name, id, DataHandler.dsVGHG, path, c, sc.bypassOmega);
                     if (sc.bypassOmega == 0)
                     {
