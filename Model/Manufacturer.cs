@@ -296,8 +296,7 @@ namespace Model
                 int lastTPindex = v.GetLastTechPack(v.TechPacks);
                 if (co2Flag.Equals("tt"))
                 {
-                    // The cr and rf metrics are not split
-                    // by fuel, so fi is ignored for them.
+                    // The cr and rf metrics are not split by fuel, so fi is ignored for them.
                     ssco2 = v.cycleSales[cy] * v.Co2t[lastTPindex, SWT, fi];
                 }
                 else if (co2Flag.Equals("tp"))

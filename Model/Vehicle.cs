@@ -55,8 +55,8 @@ namespace Model
         }
 
         /// <summary>
-        /// The arrays are sized only past the Baseline phase. In that phase they stay null, and pack
-        /// methods would throw.
+        /// The arrays are sized only past the Baseline phase. In that phase they stay null, and
+        /// pack methods would throw.
         /// </summary>
         public void GetById(Int32 id, int cy, Int32 phase)
         {
